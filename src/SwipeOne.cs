@@ -1,0 +1,9 @@
+using Welrotec.Core.Display;
+
+
+public class SwipeOne : DisplayObjectContainer
+{
+    public SwipeOne()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Welrotec.Core.Display
+{
+	public interface IAdapte
+	{
+		void Adapte();
+	}
+
+}
