@@ -186,6 +186,12 @@ public class LevelPage : PageInterface
 	
 	public void AnalysisJson(string JsonTxt,bool isResources)
 	{
+		JsonData levels = JsonMapper.ToObject(JsonTxt);
+		GameConfig.levelList.Clear();
+		for(int i = 0; i < levels.Count; i++)
+		{
+			GameConfig.levelList.Add(new levelConfigUO { levelFile = (string)levels[i], isResources = isResources });
+		}
 	}	
 
 	public void ReadLocalWebJson()

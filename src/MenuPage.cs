@@ -3,7 +3,6 @@ using System.Collections;
 
 using Welrotec.Core.Display;
 using Welrotec.Core.Events;
-using Welrotec.Core.Data;
 using Welrotec.Core.Fonts;
 
 public class MenuPage:PageInterface

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Welrotec.Core.Window;
-using Welrotec.Core.Event;
 using System;
 using Welrotec.Core.Fonts;
 using LitJson;

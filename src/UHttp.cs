@@ -16,7 +16,7 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
 
     //检查本地是否存在 再读取
 
-    public void Read(string FileName, int Type, bool check, bool isResources, string Path)
+    public void Read(string FileName, int Type, bool check = true, bool isResources = false, string Path = null)
     {
         if (isResources)
         {

@@ -198,6 +198,9 @@ public class WindowsBase : AdapteInterface {
 	 * can override it in subclass
 	 */
   }
+  protected virtual void WindowsIn()
+  {
+  }
   public void HideWindow(string Type)
   {
 	if(Type == null) Type = string.Empty;
@@ -267,14 +270,14 @@ public class WindowsBase : AdapteInterface {
 	   WindowsOut(Type);
 	}
   }
-  protected void WindowsOut(string Type)
+  protected virtual void WindowsOut(string Type)
   {
   }
 
   /// <summary>
   /// Dispose this instance.
   /// </summary>
-  public void Dispose()
+  public virtual void Dispose()
   {
 	if(_win_id < 20 && !_win_ids.Contains(_win_id))
 	{

@@ -1025,7 +1025,8 @@ public class DisplayObject : EventDispatcher, IAdapte
     public enum GraphicsLineType
     {
         graphicscolorLine = 0,		//1绘制颜色线(绘制方向 左-右)
-        graphicsbitmapLine	//2绘制素材图片 idle位图下标
+        graphicsbitmapLine,	//2绘制素材图片 idle位图下标
+        graphicsshaderLine
     }
 };
 

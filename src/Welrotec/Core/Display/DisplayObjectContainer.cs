@@ -274,7 +274,7 @@ public class DisplayObjectContainer : InteractiveObject
         }
     }
     #region discreation remove  delete
-    public void Dispose()
+    public virtual void Dispose()
     {
         if (!deleted)
         {

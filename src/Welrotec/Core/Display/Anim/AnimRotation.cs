@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Event = Welrotec.Core.Events.Event;
 
 namespace Welrotec.Core.Display.Anim
 {

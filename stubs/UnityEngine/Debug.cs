@@ -1,0 +1,10 @@
+// Stand-in for the Unity 4.x engine: Debug logging into EngineHost.Log.
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message) { EngineHost.Log(message == null ? "Null" : message.ToString()); }
+		public static void LogWarning(object message) { Log(message); }
+		public static void LogError(object message) { Log(message); }
+	}
+}

@@ -1,0 +1,103 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Welrotec.Core.Events;
+using Welrotec.Core.Utils;
+using Xunit;
+using Event = Welrotec.Core.Events.Event;
+
+// EventDispatcher, Timer's one-loop type and uTween.
+public class EventsTests
+{
+	readonly List<string> calls = new List<string>();
+
+	public EventsTests() { EngineHost.Reset(); }
+
+	static T Make<T>() where T : Component { return new GameObject().AddComponent<T>(); }
+
+	void A() { calls.Add("A"); }
+	void B() { calls.Add("B"); }
+
+	[Fact]
+	public void DataHandlerGetsNameAndDataAndTwiceAddedHandlerRunsOnce()
+	{
+		var d = Make<EventDispatcher>();
+		Event got = null;
+		d.addEventListener("go", A);
+		d.addEventListener("go", A);
+		d.addEventListener("go", (DataEventHandlerFunction)(e => got = e));
+		d.dispatch("go", 42);
+		Assert.Equal(new[] { "A" }, calls);
+		Assert.Equal("go", got.name);
+		Assert.Equal(42, got.data);
+	}
+
+	[Fact]
+	public void HandlerRemovedDuringDispatchStillRunsThatTimeOnly()
+	{
+		var d = Make<EventDispatcher>();
+		d.addEventListener("go", () => { calls.Add("first"); d.removeEventListener("go", new EventHandlerFunction(B)); });
+		d.addEventListener("go", B);
+		d.dispatch("go");
+		d.dispatchEvent("go");
+		Assert.Equal(new[] { "first", "B", "first" }, calls);
+	}
+
+	[Fact]
+	public void IntIdsAreTheirOwnKeys()
+	{
+		var d = Make<EventDispatcher>();
+		d.addEventListener(7, A);
+		d.dispatch("7");
+		d.dispatch(7);
+		d.clearEvents();
+		d.dispatch(7);
+		Assert.Equal(new[] { "A" }, calls);
+	}
+
+	[Fact]
+	public void OneLoopTimerReportsPercentThenCompletesOnce()
+	{
+		var timer = Make<Timer>();
+		var percents = new List<float>();
+		timer.init((int)TimerEvent.TYPE.ONELOOP_UPDATE, 0.5f, 10000, null);
+		timer.addEventListener(TimerEvent.TIMER, (DataEventHandlerFunction)(e => percents.Add((float)(e.data as TimerEvent).TimePara["Percent"])));
+		timer.addEventListener(TimerEvent.TIMER_COMPLETE, A);
+		timer.start();
+		EngineHost.Run(1f, 0.1f);
+		Assert.NotEmpty(percents);
+		Assert.All(percents, p => Assert.InRange(p, 0f, 1f));
+		Assert.Equal(new[] { "A" }, calls);
+	}
+
+	class Receiver : MonoBehaviour
+	{
+		public string got;
+		void Done(string s) { got = s; }
+	}
+
+	[Fact]
+	public void MoveToReachesTheValueAndSendsOnComplete()
+	{
+		var obj = Make<Welrotec.Core.Display.DisplayObject>();
+		var rec = obj.gameObject.AddComponent<Receiver>();
+		uTween.MoveTo(obj, uTween.Hash("x", 100, "time", 0.5, "delay", 0.2f, "easeType", "easeOutBack",
+			"oncomplete", "Done", "oncompleteparams", "ok", "oncompletetarget", obj.gameObject));
+		EngineHost.Run(0.2f, 0.1f);
+		Assert.Equal(0f, obj.x);
+		EngineHost.Run(1f, 0.1f);
+		Assert.Equal(100f, obj.x, 3);
+		Assert.Equal("ok", rec.got);
+	}
+
+	[Fact]
+	public void MoveFromStartsAtTheValueAndReturns()
+	{
+		var obj = Make<Welrotec.Core.Display.DisplayObject>();
+		obj.y = 30;
+		uTween.MoveFrom(obj, uTween.Hash("y", -800f, "time", 0.4f));
+		Assert.Equal(-800f, obj.y);
+		EngineHost.Run(1f, 0.1f);
+		Assert.Equal(30f, obj.y, 3);
+	}
+}
