@@ -187,7 +187,7 @@ public class Scene
 			Type t = f.FieldType, e = t.IsArray ? t.GetElementType() : t;
 			if (!typeof(Object).IsAssignableFrom(e) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(owner) != null) continue;
 			if (owner is GameScoreScript && f.Name == "Effect_Link") e = t = typeof(ChangeTweenNum);	// TweenToNumber with addNum
-			bool link = LinkFields.Contains(f.Name) || f.Name.ToLower().Contains("link");
+			bool link = LinkFields.Contains(f.Name) && !(owner is HighPage) || f.Name.ToLower().Contains("link");	// HighPage.HighNum: its own number
 			if (!t.IsArray) { f.SetValue(owner, Part(t, f.Name, owner, link)); continue; }
 			var array = Array.CreateInstance(e, Size(owner, f.Name));
 			for (int i = 0; i < array.Length; i++) array.SetValue(Part(e, ElementName(owner, f.Name, i), owner, link), i);

@@ -105,6 +105,8 @@ public class GameBaseData
         earn_gem = publicMethods.ReadIntPrefs("earn_gem", earn_gem);
         ServerHost = publicMethods.ReadStringPrefs("ServerHost", ServerHost);
         UserEmails = publicMethods.ReadStringPrefs("UserEmails", UserEmails);
+        //网页关卡配置: the code's value unless the saved pref "needloadWeb_Config" (1|0) says otherwise
+        needloadWeb_Config = publicMethods.ReadIntPrefs("needloadWeb_Config", needloadWeb_Config ? 1 : 0) == 1;
 
         //本机 id: made once and kept, so the server answers this phone's data back
         Phone_UUID = publicMethods.ReadStringPrefs("Phone_UUID", string.Empty);

@@ -145,10 +145,6 @@ public class MainPage : PageInterface
 
 	public void LevelErrorHandle()
 	{
-		if(state == END_STATE)
-		{
-			return;
-		}
 		state = END_STATE;
 		levelUO.Check = false;
 		print("level " + LevelConfig.current_level + " (" + levelUO.levelFile + ") can not be read");

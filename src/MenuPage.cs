@@ -32,12 +32,11 @@ public class MenuPage:PageInterface
         if(GameData.IsDebug){
             GameData.getInstance().InAdShow = 1;
         }
+        addChild(SoundBtn,false);
+        addChild(FeedBackBtn,false);
         if(GameData.getInstance().InAdShow == 0){
             FeedBackBtn.gameObject.SetActive(false);
         }
-        
-        addChild(SoundBtn,false);
-        addChild(FeedBackBtn,false);
         addChild(RankBtn,false);
         addChild(Icon,false);
         Icon.y -= ScreenAdaptation.clip_flash_height/2;

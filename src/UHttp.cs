@@ -44,9 +44,9 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
             }
             else if (Type == json)
             {
-                if (CheckLocalFile(FileName))
+                if (CheckLocalFile(GetFileName(FileName, 2)))
                 {
-                    StartCoroutine(GetLocalTxt(FileName));
+                    StartCoroutine(GetLocalTxt(GetFileName(FileName, 2)));
                 }
                 else
                 {

@@ -28,7 +28,7 @@ public class GameServerStub
 			s.listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		if (filesDir != null) s.listener.Prefixes.Add("http://127.0.0.1:" + filesPort + "/");
 		s.listener.Start();
-		s.Loop();
+		System.Threading.Tasks.Task.Run(() => s.Loop());	// not on the caller's context (a test waits for its async voids)
 		return s;
 	}
 

@@ -49,7 +49,7 @@ namespace UnityEngine
 		{
 			if (EngineHost.frame <= waitFrame) return false;
 			if (waitFor is WaitForSeconds) return Time.time >= resumeAt;
-			if (waitFor is WWW w) return w.isDone;
+			if (waitFor is WWW w) { w.Wait(); return true; }
 			if (waitFor is Coroutine c) return c.done;
 			return true;
 		}

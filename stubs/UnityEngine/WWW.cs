@@ -20,6 +20,7 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
 		volatile bool done;
+		Task fetch;
 		string err;
 		byte[] data = new byte[0];
 		Texture2D tex;
@@ -35,7 +36,7 @@ namespace UnityEngine
 				catch (Exception e) { err = e.Message; }
 				done = true;
 			}
-			else Task.Run(() => Fetch(form));
+			else fetch = Task.Run(() => Fetch(form));
 		}
 
 		async Task Fetch(WWWForm form)
@@ -53,6 +54,9 @@ namespace UnityEngine
 			catch (Exception e) { err = e.Message; }
 			done = true;
 		}
+
+		// the host's frames run faster than the wall clock: a yielded request is finished by the next frame
+		internal void Wait() { if (fetch != null) fetch.Wait(); }
 
 		public string url { get; private set; }
 		public bool isDone { get { return done; } }
