@@ -290,6 +290,30 @@ public class MainPageTests : System.IDisposable
 		WaitFor(() => ScreenAdaptation.curPage is LevelPage);
 	}
 
+	// A level from the text host is kept, and read from that copy when the host is gone.
+	[Fact]
+	public void WebLevelIsKeptAndReadOfflineFromTheCopy()
+	{
+		string d = System.AppContext.BaseDirectory;
+		while (!System.IO.Directory.Exists(System.IO.Path.Combine(d, "stubs/GameServer"))) d = System.IO.Path.GetDirectoryName(d);
+		var server = GameServerStub.Start(null, System.IO.Path.Combine(d, "stubs/GameServer/files"), 7586, 7587, 7588, 7589, log.Add);
+		try
+		{
+			scene = Scene.Build(dir, 5, "http://127.0.0.1:7589/");
+			scene.Wait(2);
+			scene.Tap("PlayButton");
+			scene.Wait(2);
+			Assert.False(((levelConfigUO)GameConfig.levelList[0]).isResources);
+			scene.TapAt(75, 180);
+			WaitFor(() => scene.Show().Contains("board 6x6"));
+		}
+		finally { server.Stop(); }
+		Assert.Contains("server: GET 7589 /GameConfig/BasketballToss/levels/level1", log);
+		OpenLevel();
+		WaitFor(() => scene.Show().Contains("board 6x6"));
+		Assert.DoesNotContain(log, l => l.Contains("can not be read"));
+	}
+
 	// The job: level 1 cleared through taps (each time a line is set up over an unfinished cell), then saved.
 	[Fact]
 	public void LevelClearedThroughTapsIsSavedAndUnlocksTheNext()
