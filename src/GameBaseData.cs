@@ -57,7 +57,6 @@ public class GameBaseData
     public ArrayList LevelStarAry = new ArrayList();
 
     private bool _sound = true;
-    private bool _music = true;
     //音效开关 (saved as it changes)
     public bool sound
     {
@@ -65,11 +64,7 @@ public class GameBaseData
         set { _sound = value; publicMethods.SaveIntPrefs("SoundOff", value ? 0 : 1); }
     }
     //音乐开关
-    public bool music
-    {
-        get { return _music; }
-        set { _music = value; publicMethods.SaveIntPrefs("MusicOff", value ? 0 : 1); }
-    }
+    public bool music = true;
 
     public void InitAry()
     {
@@ -80,7 +75,7 @@ public class GameBaseData
         flowAppInfo = string.Empty; flowtui_appleId = string.Empty; flowtujian_icon = string.Empty;
         tuijian_Rate = 0; tujian_appId = string.Empty; tujian_icon = string.Empty;
         updateVersion = 0; update_time_cha = 0; web_config_version = 0;
-        _sound = true; _music = true;
+        _sound = true; music = true;
         LevelScoreAry = new ArrayList();
         LevelStarAry = new ArrayList();
     }
@@ -105,7 +100,7 @@ public class GameBaseData
         earn_gem = publicMethods.ReadIntPrefs("earn_gem", earn_gem);
         ServerHost = publicMethods.ReadStringPrefs("ServerHost", ServerHost);
         UserEmails = publicMethods.ReadStringPrefs("UserEmails", UserEmails);
-        //网页关卡配置: the code's value unless the saved pref "needloadWeb_Config" (1|0) says otherwise
+        //网页关卡配置: the code's value unless the saved pref "needloadWeb_Config" is set (1 turns it on)
         needloadWeb_Config = publicMethods.ReadIntPrefs("needloadWeb_Config", needloadWeb_Config ? 1 : 0) == 1;
 
         //本机 id: made once and kept, so the server answers this phone's data back
@@ -119,7 +114,7 @@ public class GameBaseData
         Phone_Name = Application.platform.ToString();
 
         _sound = publicMethods.ReadIntPrefs("SoundOff", 0) != 1;
-        _music = publicMethods.ReadIntPrefs("MusicOff", 0) != 1;
+        music = publicMethods.ReadIntPrefs("MusicOff", 0) != 1;
         GameConfig.GEMNUM = publicMethods.ReadIntPrefs("GemNum", GameConfig.GEMNUM);
 
         for (int i = 0; i < HIGHSCORE.Count; i++)

@@ -40,7 +40,6 @@ public class MainPage : PageInterface
 	private int rows;
 	private int cols;
 	private float timeLimit;
-	private float timeLeft;
 	private float startTime;
 	private float fallStart;
 	private int score;
@@ -66,7 +65,6 @@ public class MainPage : PageInterface
 
 	public int State { get { return state; } }
 	public int Score { get { return score; } }
-	public float TimeLeft { get { return timeLeft; } }
 	public Gem[,] Gems { get { return gems; } }
 	public GemBackground[,] Backs { get { return backs; } }
 
@@ -220,7 +218,6 @@ public class MainPage : PageInterface
 		levelTip = null;
 		Sound.PlaySound((int)SoundName.BeginClip);
 		startTime = Time.time;
-		timeLeft = timeLimit;
 		state = PLAY_STATE;
 		addEventListener(Event.ENTER_FRAME, UpdateFrame);
 	}
@@ -231,7 +228,7 @@ public class MainPage : PageInterface
 		{
 			return;
 		}
-		timeLeft = timeLimit - (Time.time - startTime);
+		float timeLeft = timeLimit - (Time.time - startTime);
 		timeBar.ChangeTimer(timeLeft / timeLimit);
 		if(timeLeft <= 0)
 		{
@@ -483,10 +480,7 @@ public class MainPage : PageInterface
 			{
 				done = false;
 			}
-			if(gem.y != ny)
-			{
-				gem.y = ny;
-			}
+			gem.y = ny;
 		}
 		if(done)
 		{
@@ -553,7 +547,6 @@ public class MainPage : PageInterface
 	private void TimeUp()
 	{
 		state = END_STATE;
-		timeLeft = 0;
 		timeBar.ChangeTimer(0);
 		Sound.PlaySound((int)SoundName.GameOverClip);
 		StartCoroutine(BackToLevelPage());
@@ -562,9 +555,8 @@ public class MainPage : PageInterface
 	private void LevelCleared()
 	{
 		state = END_STATE;
-		timeLeft = timeLimit - (Time.time - startTime);
 		Sound.PlaySound((int)SoundName.LevelClearClip);
-		GameData.getInstance().SaveLevelResult(LevelConfig.current_level, score, StarsFor(timeLeft, timeLimit));
+		GameData.getInstance().SaveLevelResult(LevelConfig.current_level, score, StarsFor(timeLimit - (Time.time - startTime), timeLimit));
 		if(LevelConfig.current_level < LevelConfig.total_level)
 		{
 			LevelConfig.before_level = LevelConfig.current_level;
@@ -644,22 +636,7 @@ public class MainPage : PageInterface
 		return points;
 	}
 
-	private static int RunLength(int[,] t, int x, int y, int dx, int dy)
-	{
-		int w = t.GetLength(0), h = t.GetLength(1);
-		int n = 1;
-		for(int i = 1; x - dx * i >= 0 && y - dy * i >= 0 && t[x - dx * i, y - dy * i] == t[x, y]; i++)
-		{
-			n++;
-		}
-		for(int i = 1; x + dx * i < w && y + dy * i < h && t[x + dx * i, y + dy * i] == t[x, y]; i++)
-		{
-			n++;
-		}
-		return n;
-	}
-
-	//whether one swap of neighbours makes a line
+	//whether one swap of neighbours makes a line (the board has none standing)
 	public static bool HasMove(int[,] t)
 	{
 		int w = t.GetLength(0), h = t.GetLength(1);
@@ -677,8 +654,7 @@ public class MainPage : PageInterface
 					int k = t[x, y];
 					t[x, y] = t[x2, y2];
 					t[x2, y2] = k;
-					bool line = RunLength(t, x, y, 1, 0) >= 3 || RunLength(t, x, y, 0, 1) >= 3
-						|| RunLength(t, x2, y2, 1, 0) >= 3 || RunLength(t, x2, y2, 0, 1) >= 3;
+					bool line = FindRuns(t).Count > 0;
 					t[x2, y2] = t[x, y];
 					t[x, y] = k;
 					if(line)
@@ -713,17 +689,12 @@ public class MainPage : PageInterface
 		while(!HasMove(t));
 	}
 
-	//the same gems in a new order, until no line stands and a move exists
+	//the same gems in a new order, until no line stands and a move exists (a new board if none is found)
 	public static void Shuffle(int[,] t)
 	{
 		int w = t.GetLength(0), h = t.GetLength(1);
-		for(int tries = 0; tries == 0 || FindRuns(t).Count > 0 || !HasMove(t); tries++)
+		for(int tries = 0; tries < 1000; tries++)
 		{
-			if(tries == 1000)
-			{
-				FillBoard(t);
-				return;
-			}
 			for(int i = w * h - 1; i > 0; i--)
 			{
 				int j = Random.Range(0, i + 1);
@@ -731,7 +702,12 @@ public class MainPage : PageInterface
 				t[i % w, i / w] = t[j % w, j / w];
 				t[j % w, j / w] = k;
 			}
+			if(FindRuns(t).Count == 0 && HasMove(t))
+			{
+				return;
+			}
 		}
+		FillBoard(t);
 	}
 
 	//gems fall to the bottom of each column; returns the row each cell's gem came from, -1 where it is empty now

@@ -58,7 +58,7 @@ public class GameServerStub
 		foreach (string k in form.AllKeys) line.Append(" " + k + "=" + form[k]);
 		log(line.ToString());
 
-		if (port == filesPort && filesDir != null) { ServeFile(ctx, req.Url.AbsolutePath); return; }
+		if (port == filesPort) { ServeFile(ctx, req.Url.AbsolutePath); return; }
 		string answer;
 		if (port == brandPort)
 		{
@@ -112,24 +112,10 @@ public class GameServerStub
 		ctx.Response.Close();
 	}
 
-	// Form posts: url-encoded, or multipart/form-data (text fields only); plus the query string.
+	// Form posts (WWWForm: url-encoded).
 	static NameValueCollection ReadForm(HttpListenerRequest req)
 	{
-		NameValueCollection form = HttpUtility.ParseQueryString(req.Url.Query);
-		if (!req.HasEntityBody) return form;
-		string body = new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd();
-		string type = req.ContentType ?? "";
-		if (!type.StartsWith("multipart/form-data")) { form.Add(HttpUtility.ParseQueryString(body)); return form; }
-		string boundary = "--" + type.Substring(type.IndexOf("boundary=") + 9).Trim('"');
-		foreach (string part in body.Split(boundary))
-		{
-			int head = part.IndexOf("\r\n\r\n"), n = part.IndexOf("name=\"");
-			if (head < 0 || n < 0) continue;
-			string name = part.Substring(n + 6, part.IndexOf('"', n + 6) - n - 6);
-			string value = part.Substring(head + 4);
-			form.Add(name, value.EndsWith("\r\n") ? value.Substring(0, value.Length - 2) : value);
-		}
-		return form;
+		return HttpUtility.ParseQueryString(req.HasEntityBody ? new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd() : "");
 	}
 }
 

@@ -3,8 +3,7 @@ namespace UnityEngine
 {
 	public class AndroidJavaObject
 	{
-		protected readonly string className;
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		internal AndroidJavaObject() { }
 
 		// Logs "android: <method> <args...>"; the device's answers come from the host (its `send`), not from here.
 		public void Call(string methodName, params object[] args)
@@ -15,14 +14,12 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) : base(className) { }
+		public AndroidJavaClass(string className) { }
 
 		// "currentActivity" gives the activity object; other fields have no value.
 		public T GetStatic<T>(string fieldName)
 		{
-			if (fieldName == "currentActivity" && typeof(T) == typeof(AndroidJavaObject))
-				return (T)(object)new AndroidJavaObject(className + ".currentActivity");
-			return default(T);
+			return fieldName == "currentActivity" ? (T)(object)new AndroidJavaObject() : default(T);
 		}
 	}
 }

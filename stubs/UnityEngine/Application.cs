@@ -6,13 +6,13 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+		OSXEditor = 0, WindowsEditor = 7, Android = 11
 	}
 
 	public static class Application
 	{
 		// A device build (the game's Android target): cached files go under persistentDataPath, as on the phone.
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+		public static RuntimePlatform platform { get; } = RuntimePlatform.Android;
 
 		// The folder holding Resources/ (the game's build output copies src/Resources next to the assembly).
 		public static string dataPath { get; set; } = AppContext.BaseDirectory.TrimEnd('/', '\\');

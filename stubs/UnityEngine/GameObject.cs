@@ -75,14 +75,11 @@ namespace UnityEngine
 
 		// Instantiate: a new tree of objects with new component instances; serialisable fields are copied and
 		// references into the original tree are remapped to the clones.
-		internal Object CloneTree(Dictionary<Object, Object> map)
+		internal void CloneTree(Dictionary<Object, Object> map)
 		{
-			map = map ?? new Dictionary<Object, Object>();
-			var root = CloneObjects(this, null, map);
-			root.name = name + "(Clone)";
+			CloneObjects(this, null, map).name = name + "(Clone)";
 			foreach (var pair in map)
 				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
-			return root;
 		}
 		static GameObject CloneObjects(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{

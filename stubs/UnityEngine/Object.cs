@@ -22,22 +22,13 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return o is Object ob ? this == ob : o == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		// Clones a GameObject tree (or the tree of a component's GameObject, returning the matching component);
-		// other engine objects (materials, textures) are copied member by member.
+		// Clones the GameObject tree (of a component's GameObject too) and returns the clone of the original.
 		public static Object Instantiate(Object original)
 		{
-			if (original is GameObject go) return go.CloneTree(null);
-			if (original is Component c)
-			{
-				var map = new Dictionary<Object, Object>();
-				c.gameObject.CloneTree(map);
-				return map[c];
-			}
-			var copy = (Object)original.MemberwiseClone();
-			copy.name = original.name + "(Clone)";
-			return copy;
+			var map = new Dictionary<Object, Object>();
+			(original is Component c ? c.gameObject : (GameObject)original).CloneTree(map);
+			return map[original];
 		}
 		// Deferred to the end of the frame (EngineHost.Step), as in Unity.
 		public static void Destroy(Object obj) { if ((object)obj != null && !obj.destroyed) EngineHost.pendingDestroy.Add(obj); }

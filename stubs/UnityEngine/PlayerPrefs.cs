@@ -42,14 +42,14 @@ namespace UnityEngine
 			File.WriteAllText(loadedFrom, JsonSerializer.Serialize(values));
 		}
 
-		public static int GetInt(string key, int defaultValue = 0)
+		public static int GetInt(string key)
 		{
 			string v = Get(key, "i:");
-			return v == null ? defaultValue : int.Parse(v);
+			return v == null ? 0 : int.Parse(v);
 		}
 		public static void SetInt(string key, int value) { Set(key, "i:" + value); }
 
-		public static string GetString(string key, string defaultValue = "") { return Get(key, "s:") ?? defaultValue; }
+		public static string GetString(string key) { return Get(key, "s:") ?? ""; }
 		public static void SetString(string key, string value) { Set(key, "s:" + value); }
 	}
 }

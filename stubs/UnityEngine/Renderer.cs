@@ -19,7 +19,6 @@ namespace UnityEngine
 				if (!instanced) { shared = Array.ConvertAll(shared, m => m == null ? null : new Material(m)); instanced = true; }
 				return shared;
 			}
-			set { shared = value; instanced = true; }
 		}
 		public Material material
 		{
@@ -28,7 +27,7 @@ namespace UnityEngine
 				if (materials.Length == 0) shared = new[] { new Material((Shader)null) };
 				return shared[0];
 			}
-			set { materials = new[] { value }; }
+			set { shared = new[] { value }; instanced = true; }
 		}
 	}
 
@@ -54,6 +53,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		Mesh meshValue;
-		public Mesh mesh { get { return meshValue ?? (meshValue = new Mesh()); } set { meshValue = value; } }
+		public Mesh mesh { get { return meshValue ?? (meshValue = new Mesh()); } }
 	}
 }

@@ -1,13 +1,11 @@
 // Stand-in for the Unity 4.x engine: render-only Material, Shader, Mesh, GL and HideFlags (they keep values, draw nothing).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	[Flags]
 	public enum HideFlags
 	{
-		None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13
+		HideAndDontSave = 13
 	}
 
 	public class Shader : Object

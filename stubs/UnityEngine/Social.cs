@@ -8,15 +8,12 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
-		string userName { get; }
 		string id { get; }
 	}
 
 	public interface IScore
 	{
-		string leaderboardID { get; set; }
-		long value { get; set; }
+		long value { get; }
 	}
 
 	public interface ILeaderboard
@@ -34,20 +31,16 @@ namespace UnityEngine
 	{
 		class LocalUser : ILocalUser
 		{
-			public bool authenticated { get; private set; }
-			public string userName { get { return "Player"; } }
 			public string id { get { return "local"; } }
 			public void Authenticate(Action<bool> callback)
 			{
 				EngineHost.Log("gamecenter: authenticate");
-				authenticated = true;
 				callback(true);
 			}
 		}
 
 		class Score : IScore
 		{
-			public string leaderboardID { get; set; }
 			public long value { get; set; }
 		}
 
@@ -59,8 +52,8 @@ namespace UnityEngine
 			public void LoadScores(Action<bool> callback)
 			{
 				long best;
-				bestScores.TryGetValue(id ?? "", out best);
-				localUserScore = new Score { leaderboardID = id, value = best };
+				bestScores.TryGetValue(id, out best);
+				localUserScore = new Score { value = best };
 				callback(true);
 			}
 		}

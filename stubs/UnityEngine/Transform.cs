@@ -35,7 +35,6 @@ namespace UnityEngine
 				localScl = value == null ? scl : Divide(scl, value.lossyScale, localScl);
 			}
 		}
-		public int childCount { get { return children.Count; } }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		static Vector3 Divide(Vector3 v, Vector3 s, Vector3 keep)

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -14,11 +15,12 @@ namespace UnityEngine
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 	}
 
-	// Starts at construction; a coroutine that yields it resumes once isDone. file:// reads finish at once.
+	// Starts at construction; a coroutine that yields it resumes once it has finished. file:// reads finish at once.
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
+		readonly string url;
 		volatile bool done;
 		Task fetch;
 		string err;
@@ -58,13 +60,10 @@ namespace UnityEngine
 		// the host's frames run faster than the wall clock: a yielded request is finished by the next frame
 		internal void Wait() { if (fetch != null) fetch.Wait(); }
 
-		public string url { get; private set; }
-		public bool isDone { get { return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
 		// null on success
 		public string error { get { return done ? err : null; } }
-		public byte[] bytes { get { return done ? data : new byte[0]; } }
-		public string text { get { return done ? Utf8Text.Decode(data) : ""; } }
+		public string text { get { return done ? Encoding.UTF8.GetString(data) : ""; } }
 		public Texture2D texture
 		{
 			get { return !done ? null : tex ?? (tex = new Texture2D(data) { name = Path.GetFileName(url) }); }

@@ -152,8 +152,8 @@ public class iTween : MonoBehaviour
 	}
 	Vector3 Shake(float decay)
 	{
-		Func<float, float> r = a => (float)(shakeRandom.NextDouble() * 2 - 1) * a * decay;
-		return new Vector3(r(amount.x), r(amount.y), r(amount.z));
+		float R(float a) { return (float)(shakeRandom.NextDouble() * 2 - 1) * a * decay; }
+		return new Vector3(R(amount.x), R(amount.y), R(amount.z));
 	}
 
 	static float Ease(string type, float t)

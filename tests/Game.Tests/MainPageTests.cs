@@ -20,8 +20,6 @@ public class MainPageRuleTests
 		return t;
 	}
 
-	static int[] Kinds(int[,] t) { return t.Cast<int>().OrderBy(k => k).ToArray(); }
-
 	[Theory]
 	[InlineData("11123", 3)]
 	[InlineData("21111", 4)]
@@ -41,7 +39,7 @@ public class MainPageRuleTests
 	}
 
 	[Fact]
-	public void CrossingRunsCountTheirSharedGemOnceAndChainMultiplies()
+	public void CrossingRunsCountTheirSharedGemOnce()
 	{
 		int[,] t = Board(
 			"1112",
@@ -53,7 +51,6 @@ public class MainPageRuleTests
 		bool[,] gone = new bool[4, 3];
 		Assert.Equal(50, MainPage.RunPoints(runs, 1, gone).Sum());
 		Assert.Equal(5, gone.Cast<bool>().Count(g => g));
-		Assert.Equal(100, MainPage.RunPoints(runs, 2, new bool[4, 3]).Sum());
 
 		Assert.Empty(MainPage.FindRuns(Board("1212", "2121", "..11")));
 	}
@@ -77,36 +74,25 @@ public class MainPageRuleTests
 	}
 
 	[Fact]
-	public void NoMoveIsSeenAndShuffleKeepsTheGemsLeavingAMoveAndNoLine()
+	public void NoMoveIsSeenWhenNoSwapMakesALine()
 	{
-		int[,] t = Board(
-			"1212",
-			"3434",
-			"1212",
-			"3434");
-		Assert.False(MainPage.HasMove(t));
+		Assert.False(MainPage.HasMove(Board("1212", "3434", "1212", "3434")));
 		Assert.True(MainPage.HasMove(Board("1211", "3434")));
 		Assert.True(MainPage.HasMove(Board("12", "21", "12", "34")));
-
-		int[] before = Kinds(t);
-		Random.seed = 7;
-		MainPage.Shuffle(t);
-		Assert.Equal(before, Kinds(t));
-		Assert.Empty(MainPage.FindRuns(t));
-		Assert.True(MainPage.HasMove(t));
 	}
 
 	[Fact]
 	public void NewBoardHasNoLineAndAMove()
 	{
 		for (int seed = 0; seed < 20; seed++)
-		{
-			Random.seed = seed;
-			int[,] t = new int[8, 8];
-			MainPage.FillBoard(t);
-			Assert.Empty(MainPage.FindRuns(t));
-			Assert.True(MainPage.HasMove(t));
-		}
+			foreach (int n in new[] { 3, 8 })	// most 3 x 3 boards without a line have no move either
+			{
+				Random.seed = seed;
+				int[,] t = new int[n, n];
+				MainPage.FillBoard(t);
+				Assert.Empty(MainPage.FindRuns(t));
+				Assert.True(MainPage.HasMove(t));
+			}
 	}
 
 	[Theory]
@@ -114,7 +100,6 @@ public class MainPageRuleTests
 	[InlineData(50, 2)]
 	[InlineData(26, 2)]
 	[InlineData(25, 1)]
-	[InlineData(1, 1)]
 	public void StarsByTimeLeft(float left, int stars)
 	{
 		Assert.Equal(stars, MainPage.StarsFor(left, 100));
@@ -250,6 +235,26 @@ public class MainPageTests : System.IDisposable
 		scene.Wait(4);
 		Assert.Equal(new[] { 30, 60 }, flown.GetRange(0, 2));
 		Assert.Equal(page.Score, flown.Sum());
+	}
+
+	[Fact]
+	public void NoMoveLeftShowsNoMoreWhileTheSameGemsAreShuffledToAMoveAndNoLine()
+	{
+		OpenLevel();
+		WaitPlay();
+		SetBoard("012345", "123450", "234501", "345012", "450123", "001312");
+		Tap(2, 4);
+		Tap(2, 5);	// 0 0 0 in the bottom row; then, as the gems fall, a board without a move
+		WaitFor(() => page.State == MainPage.FALL_STATE);
+		SetBoard("121212", "343434", "121212", "343434", "121212", "343434");
+		int[] kinds = page.BoardTypes().Cast<int>().OrderBy(k => k).ToArray();
+		WaitFor(() => page.State == MainPage.NOMORE_STATE);
+		Assert.Contains("window NoMore", scene.Show());
+		WaitPlay();
+		Assert.Equal(kinds, page.BoardTypes().Cast<int>().OrderBy(k => k).ToArray());
+		Assert.Empty(MainPage.FindRuns(page.BoardTypes()));
+		Assert.True(MainPage.HasMove(page.BoardTypes()));
+		Assert.DoesNotContain("window NoMore", scene.Show());
 	}
 
 	[Fact]

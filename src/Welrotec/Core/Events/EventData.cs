@@ -1,11 +1,10 @@
 /*
- * Data carried by a dispatched event (UHttp text, movie clip data, phone answers with a type).
+ * Data carried by a dispatched event (UHttp text, movie clip data, phone answers).
  */
 namespace Welrotec.Core.Events
 {
 	public class EventData
 	{
-		public int type;
 		public object data;
 
 		public EventData(object data)
@@ -15,7 +14,6 @@ namespace Welrotec.Core.Events
 
 		public EventData(int type, string data)
 		{
-			this.type = type;
 			this.data = data;
 		}
 	}
