@@ -695,12 +695,15 @@ public class MainPage : PageInterface
 		int w = t.GetLength(0), h = t.GetLength(1);
 		for(int tries = 0; tries < 1000; tries++)
 		{
-			for(int i = w * h - 1; i > 0; i--)
+			ArrayList kinds = new ArrayList();
+			foreach(int k in t)
 			{
-				int j = Random.Range(0, i + 1);
-				int k = t[i % w, i / w];
-				t[i % w, i / w] = t[j % w, j / w];
-				t[j % w, j / w] = k;
+				kinds.Add(k);
+			}
+			kinds = publicMethods.RandomArray(kinds);
+			for(int i = 0; i < w * h; i++)
+			{
+				t[i / h, i % h] = (int)kinds[i];
 			}
 			if(FindRuns(t).Count == 0 && HasMove(t))
 			{
