@@ -34,6 +34,7 @@ public class PhoneTests : IDisposable
 	public void WrongPackageNameShowsLockPageWhoseButtonsCallThePhone()
 	{
 		Boot(NewDir());
+		Assert.Contains("android: onEvent VerifyPackageId ", log);	// the start asks before the phone answers
 		Send("LoadVerifyInfo", GameData.getInstance().packId);
 		scene.Wait(2);
 		Assert.StartsWith("page MenuPage", scene.Show());
@@ -46,7 +47,7 @@ public class PhoneTests : IDisposable
 			Assert.Contains("text \"" + text + "\"", screen);
 		foreach (string button in new[] { "DownButtom", "MoreButtom", "FeedBackBtn" })
 			Assert.True(scene.Tap(button));
-		Assert.Equal(new[] { "OpenGooglePlay " + GameData.getInstance().packId, "MoreGame ", "FeedBack " },
+		Assert.Equal(new[] { "VerifyPackageId ", "GetNetWork ", "RequestGameData ", "OpenGooglePlay " + GameData.getInstance().packId, "MoreGame ", "FeedBack " },
 			log.Where(l => l.StartsWith("android: onEvent ")).Select(l => l.Substring(17)));
 		Assert.Empty(EngineHost.Errors);
 	}

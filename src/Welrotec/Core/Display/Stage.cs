@@ -92,6 +92,9 @@ public class Stage : DisplayObjectContainer
             AndroidInterface android = phone.AddComponent<AndroidInterface>();
             android.stage = this;
             GameData.getInstance().GameInterface = android;
+            android.VerifyPackageId();
+            android.GetNetWorkState();
+            android.ReadLoaclData();
         }
     }
 
