@@ -84,7 +84,9 @@ public class AndroidInterface : PhoneInterface {
 		{
 			init();
 		}
-		activity.Call("onEvent",args);
+		if(!GameData.IsDebug){
+			activity.Call("onEvent",args);
+		}
 	}
 	
 	public void ShowFeedBack(){
@@ -128,7 +130,9 @@ public class AndroidInterface : PhoneInterface {
 		{
 			init();
 		}
-		activity.Call("onEvent",args);
+		if(!GameData.IsDebug){
+			activity.Call("onEvent",args);
+		}
 	}
 	
 	public void ShowShare()
@@ -141,7 +145,9 @@ public class AndroidInterface : PhoneInterface {
 		{
 			init();
 		}
-		activity.Call("onEvent",args);
+		if(!GameData.IsDebug){
+			activity.Call("onEvent",args);
+		}
 	}
 	
 	public void ShowWindows(string title,string content){

@@ -49,7 +49,7 @@ public class DynamicObject
     {
         for (int i = 0; i < ValueKey.Count; i += 2)
         {
-            if (ValueKey[i] == key)
+            if (System.Object.Equals(ValueKey[i], key))
             {
                 return i / 2;
             }

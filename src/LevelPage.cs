@@ -257,6 +257,7 @@ public class LevelPage : PageInterface
 	
 	private void flipPage(string type)
 	{
+		flipReady = false;
 		//old
 		beforepageObject = curentpageObject;
 		curentpageObject = null;

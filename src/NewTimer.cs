@@ -71,7 +71,7 @@ public class NewTimer	:	Welrotec.Core.Display.DisplayObjectContainer{
 
 	public void start()
 	{
-		adjustedStartTime  = getTime();
+		adjustedStartTime  = GetTimer();
 		this.usingDelay = this.delay;
 		this.isstop = false;
 		timer.reset();
@@ -96,14 +96,14 @@ public class NewTimer	:	Welrotec.Core.Display.DisplayObjectContainer{
 
 		if(paused){
 			this.timer.stop();
-			this.usingDelay = Mathf.Max(this.delay-(getTime()-adjustedStartTime),1);
+			this.usingDelay = Mathf.Max(this.delay-(GetTimer()-adjustedStartTime),1);
 			this.currentCount--;
 			this.timer.reset();
 			this.timer.start(usingDelay/1000);
 
-		}else if(getTime()-this.adjustedStartTime >= this.delay )
+		}else if(GetTimer()-this.adjustedStartTime >= this.delay )
 		{
-			this.adjustedStartTime = getTime();
+			this.adjustedStartTime = GetTimer();
 			if(this.usingDelay != this.delay)
 			{
 				this.usingDelay = this.delay;
@@ -118,7 +118,7 @@ public class NewTimer	:	Welrotec.Core.Display.DisplayObjectContainer{
 		}else
 		{
 			this.timer.stop();
-			this.usingDelay = Mathf.Max(this.delay-(getTime()-this.adjustedStartTime),1);
+			this.usingDelay = Mathf.Max(this.delay-(GetTimer()-this.adjustedStartTime),1);
 			this.currentCount --;
 			this.timer.reset();
 			this.timer.start(this.usingDelay/1000);

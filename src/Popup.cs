@@ -81,7 +81,7 @@ public class Popup : WindowsBase {
 			else if(para.type == 4){
 				winImageload tmp_title = GameObject.Instantiate(winImageload_link) as winImageload;
 				addChild(tmp_title,true);
-				tmp_title.y = parent.y + init_y;
+				tmp_title.y = init_y;
 				init_y = init_y + tmp_title.height;
 				
 				Hashtable tmp_para = new Hashtable();

@@ -111,7 +111,7 @@ public class SoundBase : DisplayObject
 							WaitHash.Remove(de.Key);
 							if ( this is SoundManage )
 							{
-								(this as SoundManage).PlaySound(a.id,1.0f,a.waitTime,0f);
+								(this as SoundManage).PlaySound(a.id,a.vol,a.waitTime,0f);
 							}
 							break;
 						}

@@ -85,6 +85,7 @@ public class SwipePages : AdapteInterface
 
     private void flipPage(string type)
     {
+        flipReady = false;
         beforepageObject = curentpageObject;
         curentpageObject = null;
         curentpageObject = (stage.GetObject()).AddComponent<DisplayObjectContainer>();

@@ -33,9 +33,9 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
         {
             if (Type == image)
             {
-                if (CheckLocalFile(FileName))
+                if (CheckLocalFile(GetFileName(FileName, 2)))
                 {
-                    StartCoroutine(ReadLocalImage(FileName));
+                    StartCoroutine(ReadLocalImage(GetFileName(FileName, 2)));
                 }
                 else
                 {
@@ -90,9 +90,10 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
         yield return (www);
         if (www.error == null && www.progress >= 1)
         {
-            byte[] pngData = www.texture.EncodeToPNG();
-            SaveImageToLocal(FileName, pngData);
-            texture = www.texture;
+            Texture2D webTexture = www.texture;
+            byte[] pngData = webTexture.EncodeToPNG();
+            SaveImageToLocal(GetFileName(FileName, 2), pngData);
+            texture = webTexture;
             dispatch(EVENT_HTTP_LOCDCOMPLTE);
         }
         else

@@ -7,6 +7,7 @@ public class publicMethods {
     public static ArrayList RandomArray(ArrayList TmpAry)
     {
         ArrayList ResAry = new ArrayList();
+        TmpAry = new ArrayList(TmpAry);
         for (int j = TmpAry.Count; j > 0; j--)
         {
             //值
@@ -44,7 +45,7 @@ public class publicMethods {
     public static int GetTimes()
     {
         System.DateTime time = System.DateTime.Now;
-        int times = time.Second + (time.Minute * 60) + (time.Hour * 3600) + (time.Day * 24 * 3600) + (time.Month * 30 * 24 * 3600);
+        int times = (int)(time - new System.DateTime(2000, 1, 1)).TotalSeconds;
         return times;
     }
 

@@ -70,6 +70,26 @@ public class EventsTests
 		Assert.Equal(new[] { "A" }, calls);
 	}
 
+	[Fact]
+	public void NewTimerLeavesOutThePausedTime()
+	{
+		NewTimer.reset();
+		var timer = Make<NewTimer>();
+		timer.stage = Make<Welrotec.Core.Display.Stage>();
+		timer.init(1000);
+		timer.addEventListener(NewTimer.TIMER, A);
+		timer.start();
+		EngineHost.Run(0.5f, 0.01f);
+		NewTimer.pause();
+		EngineHost.Run(3.2f, 0.01f);
+		NewTimer.unpause();
+		EngineHost.Run(0.4f, 0.01f);	// 0.9 s of play
+		Assert.Empty(calls);
+		EngineHost.Run(0.2f, 0.01f);
+		Assert.Equal(new[] { "A" }, calls);
+		NewTimer.reset();
+	}
+
 	class Receiver : MonoBehaviour
 	{
 		public string got;

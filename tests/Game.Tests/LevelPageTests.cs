@@ -110,11 +110,39 @@ public class LevelPageTests : IDisposable
 		Assert.DoesNotContain("lock (", screen);
 		Assert.Contains("icon (75,140)", screen);
 
+		scene.Tap("flipNext");
+		scene.Wait(0.2f);
+		scene.Tap("flipPrev");	// while the page slides: not taken
+		scene.Wait(1);
+		screen = scene.Show();
+		Assert.Contains("tile 17 (75,180) locked", screen);
+		Assert.DoesNotContain("tile 1 ", screen);
+		scene.Tap("flipPrev");
+		scene.Wait(1);
+
 		scene.Tap("MoreButton");
 		Assert.Contains("android: onEvent MoreGame ", log);
 		scene.Tap("BackButton");
 		scene.Wait(2);
 		Assert.StartsWith("page MenuPage", scene.Show());
+	}
+
+	[Fact]
+	public void SwipePagesTakeNoFlipWhileOneSlides()
+	{
+		EngineHost.Reset();
+		var pages = new GameObject().AddComponent<SwipePages>();
+		pages.stage = new GameObject().AddComponent<Welrotec.Core.Display.Stage>();
+		pages.pagesLink = new[] { new GameObject().AddComponent<SwipeOne>(), new GameObject().AddComponent<SwipeOne>() };
+		pages.flipPrev = new GameObject().AddComponent<Welrotec.Core.Display.SimpleButton>();
+		pages.flipNext = new GameObject().AddComponent<Welrotec.Core.Display.SimpleButton>();
+		pages.Init();
+		pages.NextPage();
+		EngineHost.Run(0.2f);
+		pages.PrevPage();
+		EngineHost.Run(1);
+		Assert.Equal(1, EngineHost.SceneObjects.Count(g => g.GetComponent<SwipeOne>() != null && g.transform.parent != null));
+		Assert.False(pages.flipNext.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -95,6 +95,15 @@ public class MainPageRuleTests
 			}
 	}
 
+	[Fact]
+	public void RandomArrayShufflesACopy()
+	{
+		var list = new ArrayList { 1, 2, 3, 4 };
+		ArrayList shuffled = publicMethods.RandomArray(list);
+		Assert.Equal(new[] { 1, 2, 3, 4 }, list.Cast<int>());
+		Assert.Equal(new[] { 1, 2, 3, 4 }, shuffled.Cast<int>().OrderBy(k => k));
+	}
+
 	[Theory]
 	[InlineData(51, 3)]
 	[InlineData(50, 2)]

@@ -76,6 +76,13 @@ public class OnlineTests : IDisposable
 		Assert.True(Server("GET 7941 /images/icon/tuiicon.png"));
 		Assert.True(File.Exists(Path.Combine(dir, "Resources/tuiicon.png")));
 		Assert.DoesNotContain("window", scene.Show());
+		var http = new GameObject().AddComponent<UHttp>();	// an image by its full address
+		bool loaded = false;
+		http.addEventListener(UHttp.EVENT_HTTP_LOCDCOMPLTE, () => loaded = true);
+		http.Read("http://127.0.0.1:7941/images/icon/flowicon.png", UHttp.image);
+		scene.Wait(1);
+		Assert.True(loaded);
+		Assert.True(File.Exists(Path.Combine(dir, "Resources/flowicon.png")));
 		page.showTuijianApp(true);
 		scene.Wait(1);
 		Assert.Contains("window Popup (240,400): wintop winImageload wincenterbutton view winButtomButton close", scene.Show());

@@ -110,6 +110,8 @@ namespace Welrotec.Core.Utils
     	{
 	        if (!running)
     	    {
+	            if (_delay > 0f)
+	                timer_delay = _delay;
 	            timer_lasttime = timer_lasttime + Time.time - timer_pauseTimes;
 	            timer_running = true;
 	        }
