@@ -31,6 +31,41 @@ public class DisplayRulesTests
 		Assert.True(s.ApplyEasing(0, 1, 0.8f) > 1);
 	}
 
+	[Fact]
+	public void ScaleAndTintStayWhenScaleXAndAlphaAreSetAfter()
+	{
+		var obj = new GameObject().AddComponent<SpriteRenderer>().gameObject.AddComponent<DisplayObject>();
+		obj.scale = 2;
+		obj.scaleX = 3;
+		Assert.Equal(2f, obj.scaleY);
+		obj.color = new Color(1, 0, 0, 1);
+		obj.alpha = 0.5f;
+		Assert.Equal(new Color(1, 0, 0, 0.5f), obj.renderer.material.color);
+	}
+
+	[Fact]
+	public void AddedChildSeesItsParentAndTakesTheContainersMouseChildren()
+	{
+		var box = new GameObject().AddComponent<DisplayObjectContainer>();
+		box.mouseChildren = false;
+		var child = new GameObject().AddComponent<InteractiveObject>();
+		DisplayObjectContainer seen = null;
+		child.addEventListener(Welrotec.Core.Events.Event.ADDED_TO_STAGE, () => seen = child.parent);
+		box.addChild(child);
+		Assert.Same(box, seen);
+		Assert.False(child.mouseEnabled);
+	}
+
+	[Fact]
+	public void InteractiveRectReadsBackWhatWasSet()
+	{
+		var obj = new GameObject().AddComponent<InteractiveObject>();
+		obj.transform.position = new Vector3(2, 3, 0);
+		obj.InteractiveRect = new Rect(0.1f, 0.2f, 1, 1);
+		obj.InteractiveRect = obj.InteractiveRect;
+		Assert.Equal(new Rect(0.1f, 0.2f, 1, 1), obj.InteractiveRect);
+	}
+
 	class Page { public string called; public void OnShow(Hashtable p) { called = "base"; } }
 	class DerivedPage : Page { public new void OnShow(Hashtable p) { called = "derived"; } }
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Welrotec.Core.Events;
 using Welrotec.Core.Utils;
@@ -53,6 +54,47 @@ public class EventsTests
 		d.clearEvents();
 		d.dispatch(7);
 		Assert.Equal(new[] { "A" }, calls);
+	}
+
+	[Fact]
+	public void EveryEnterFrameHandlerRuns()
+	{
+		var obj = Make<Welrotec.Core.Display.DisplayObject>();
+		obj.addEventListener(Event.ENTER_FRAME, A);
+		obj.addEventListener(Event.ENTER_FRAME, B);
+		EngineHost.Run(0.1f);
+		Assert.Contains("A", calls);
+		Assert.Contains("B", calls);
+	}
+
+	[Fact]
+	public void TwoPressesWithinHalfASecondAreADoubleClick()
+	{
+		var obj = Make<Welrotec.Core.Display.InteractiveObject>();
+		obj.addEventListener(MouseEvent.DOUBLE_CLICK, A);
+		EngineHost.Run(1);
+		obj.gameObject.SendMessage("OnMouseDown");
+		EngineHost.Run(0.3f);
+		obj.gameObject.SendMessage("OnMouseDown");
+		Assert.Equal(new[] { "A" }, calls);
+	}
+
+	[Fact]
+	public void ReverseClipShowsItsLastFrameFirst()
+	{
+		var clip = new GameObject().AddComponent<SpriteRenderer>().gameObject.AddComponent<Welrotec.Core.Display.MovieClip>();
+		clip.init(1, 4, false, false, new Hashtable { { "reverse", true }, { "start", true }, { "speed", 0f } });
+		int before = clip.currentFrame;
+		for (int i = 0; i < 10 && clip.currentFrame == before; i++) EngineHost.Step(0.1f);
+		Assert.Equal(4, clip.currentFrame);	// the first frame shown
+	}
+
+	[Fact]
+	public void SpliceFromAnIndexTakesTheRestAndInsertsThere()
+	{
+		var array = new Welrotec.Core.Utils.Array(new ArrayList { 1, 2, 3, 4 });
+		Assert.Equal(new[] { 2, 3, 4 }, array.splice(1, -1, 9).Cast<int>());
+		Assert.Equal(new[] { 1, 9 }, array.My.Cast<int>());
 	}
 
 	[Fact]

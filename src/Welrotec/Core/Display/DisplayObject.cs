@@ -372,6 +372,7 @@ public class DisplayObject : EventDispatcher, IAdapte
 		}
 		set
 		{
+            display_mc_scalex = display_mc_scaley = value;
             transform.localScale = new Vector3(value,value,value);
 		}
 	}
@@ -667,10 +668,10 @@ public class DisplayObject : EventDispatcher, IAdapte
         {
             if (display_mc_runing == false)
             {
-                base.addEventListener(eventName, handler);
                 display_mc_lastTime = 0;
                 display_mc_runing = true;
             }
+            base.addEventListener(eventName, handler);
         }
         else
         {
@@ -690,10 +691,10 @@ public class DisplayObject : EventDispatcher, IAdapte
         {
             if (display_mc_runing == false)
             {
-                base.addEventListener(eventName, handler);
                 display_mc_lastTime = 0;
                 display_mc_runing = true;
             }
+            base.addEventListener(eventName, handler);
         }
         else
         {
@@ -709,12 +710,11 @@ public class DisplayObject : EventDispatcher, IAdapte
     /// <param name="handler">Handler.</param>
     public void removeEventListener(string eventName, EventHandlerFunction handler)
     {
+        base.removeEventListener(eventName, handler);
         if (eventName == FlashEvent.ENTER_FRAME)
         {
-            display_mc_runing = false;
+            display_mc_runing = hasEventListener(eventName);
         }
-
-        base.removeEventListener(eventName, handler);
 
     }
     /// <summary>
@@ -724,11 +724,11 @@ public class DisplayObject : EventDispatcher, IAdapte
     /// <param name="handler">Handler.</param>
     public void removeEventListener(string eventName, DataEventHandlerFunction handler)
     {
+        base.removeEventListener(eventName, handler);
         if (eventName == FlashEvent.ENTER_FRAME)
         {
-            display_mc_runing = false;
+            display_mc_runing = hasEventListener(eventName);
         }
-        base.removeEventListener(eventName, handler);
     }
 
     /// <summary>
@@ -851,6 +851,7 @@ public class DisplayObject : EventDispatcher, IAdapte
     }
     internal void SetParent(DisplayObjectContainer Parent)
     {
+        display_mc_parent = Parent;
         if (Parent == null)
         {
             visible = false;
@@ -862,7 +863,6 @@ public class DisplayObject : EventDispatcher, IAdapte
                 visible = true;
             dispatchEvent(FlashEvent.ADDED_TO_STAGE);
         }
-        display_mc_parent = Parent;
     }
     internal void SetRoot(PageInterface Root)
     {
@@ -908,24 +908,28 @@ public class DisplayObject : EventDispatcher, IAdapte
 				{
 					if (target.gameObject.renderer.materials[i].HasProperty("_TintColor"))
 					{
-						target.gameObject.renderer.materials[i].SetColor("_TintColor", new Color(1, 1, 1, a));
+						Color tint = target.gameObject.renderer.materials[i].GetColor("_TintColor");
+						target.gameObject.renderer.materials[i].SetColor("_TintColor", new Color(tint.r, tint.g, tint.b, a));
 
 					}
 					else if (target.gameObject.renderer.materials[i].HasProperty("_Color"))
 					{
-						target.gameObject.renderer.materials[i].SetColor("_Color", new Color(1, 1, 1, a));
+						Color tint = target.gameObject.renderer.materials[i].GetColor("_Color");
+						target.gameObject.renderer.materials[i].SetColor("_Color", new Color(tint.r, tint.g, tint.b, a));
 
 					}
 					else
 					{
-						target.gameObject.renderer.materials[i].color = new Color(1, 1, 1, a);
+						Color tint = target.gameObject.renderer.materials[i].color;
+						target.gameObject.renderer.materials[i].color = new Color(tint.r, tint.g, tint.b, a);
 
 					}
 				}
 			}
 			else
 			{               
-				target.gameObject.renderer.material.color = new Color(1, 1, 1, a);
+				Color tint = target.gameObject.renderer.material.color;
+				target.gameObject.renderer.material.color = new Color(tint.r, tint.g, tint.b, a);
 			}
 		}
 	}

@@ -104,7 +104,7 @@ public class DisplayObjectContainer : InteractiveObject
         }
         else  if (child is InteractiveObject)
         {
-            (child as InteractiveObject).mouseEnabled = mouseEnabled;
+            (child as InteractiveObject).mouseEnabled = mouseChildren;
         }
 
         if (child.parent != null)

@@ -34,21 +34,21 @@ namespace Welrotec.Core.Display
 				//根据不同的类型定义不同绘制
 				if (lineType == DisplayObject.GraphicsLineType.graphicsbitmapLine) {
 					lineRenderer = UnityEngine.Object.Instantiate (lineRenderer_link) as LineRenderer;
+					lineRenderer.transform.parent = this.transform;
 				} else if (lineType == DisplayObject.GraphicsLineType.graphicsshaderLine) {
 					lineRenderer = this.gameObject.AddComponent<LineRenderer> ();
 					lineRenderer.material = new Material (Shader.Find ("Particles/Additive"));
 				}
-				lineRenderer.transform.parent = this.transform;
 				//使用localposition 很奇怪不知道为什么不用local相反position会变成自己的2倍
 				lineRenderer.useWorldSpace = false;
-				if (!linesortinglayername.Equals (string.Empty)) {
-					lineRenderer.renderer.sortingLayerName = linesortinglayername;
-					lineRenderer.renderer.sortingOrder = linesortingorder;
-				}
 			}
 
-			// Width and colour are applied on every call, so restyling updates the existing
+			// Width, colour and sorting are applied on every call, so restyling updates the existing
 			// renderer.
+			if (!linesortinglayername.Equals (string.Empty)) {
+				lineRenderer.renderer.sortingLayerName = linesortinglayername;
+				lineRenderer.renderer.sortingOrder = linesortingorder;
+			}
 			lineRenderer.SetWidth (linethickness, linethickness);
 			lineRenderer.SetColors (linecolor, linecolor);
 		}

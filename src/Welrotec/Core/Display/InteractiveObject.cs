@@ -39,11 +39,11 @@ namespace Welrotec.Core.Display
 		// 设置与获取flash coll
 		public Rect InteractiveRect {
 			get {
-				// The rect's x and y hold the centre of the collider's bounds, not a corner; with
-				// no collider an empty Rect is returned.
+				// The rect's x and y hold the box's local centre, not a corner, as the setter takes
+				// them; with no collider an empty Rect is returned.
 				if (this.gameObject.collider2D==null) return new Rect();
-				else return new Rect(this.gameObject.collider2D.bounds.center.x, this.gameObject.collider2D.bounds.center.y, 
-				                     this.gameObject.collider2D.bounds.size.x, this.gameObject.collider2D.bounds.size.y);
+				else return new Rect(this.gameObject.GetComponent<BoxCollider2D>().center.x, this.gameObject.GetComponent<BoxCollider2D>().center.y, 
+				                     this.gameObject.GetComponent<BoxCollider2D>().size.x, this.gameObject.GetComponent<BoxCollider2D>().size.y);
 			}
 			set {
 				// Adds a BoxCollider2D when none exists; x and y set its centre and width and
@@ -87,18 +87,18 @@ namespace Welrotec.Core.Display
 		//移除事件
 		public new void removeEventListener (string eventName, EventHandlerFunction handler)
 		{
-			// Removing any MOUSE_MOVE handler clears the flag, which lets a new handler be added.
-			if (eventName == Events.MouseEvent.MOUSE_MOVE) {
-				this.interactive_moving = false;
-			}
+			// Removing the registered MOUSE_MOVE handler clears the flag, which lets a new handler be added.
 			base.removeEventListener (eventName, handler);
+			if (eventName == Events.MouseEvent.MOUSE_MOVE) {
+				this.interactive_moving = hasEventListener (eventName);
+			}
 		}
 		public new void removeEventListener (string eventName, DataEventHandlerFunction handler)
 		{
-			if (eventName == Events.MouseEvent.MOUSE_MOVE) {
-				this.interactive_moving = false;
-			}
 			base.removeEventListener (eventName, handler);
+			if (eventName == Events.MouseEvent.MOUSE_MOVE) {
+				this.interactive_moving = hasEventListener (eventName);
+			}
 		}
 		//清除事件
 		public new void clearEvents ()
@@ -120,7 +120,7 @@ namespace Welrotec.Core.Display
 
 			} else {
 				float now = Time.time;
-				if (now - downLastTime < 0.1f) {
+				if (now - downLastTime < 0.5f) {
 					downLastTime = 0;
 					dispatch (Events.MouseEvent.DOUBLE_CLICK);
 				} else {

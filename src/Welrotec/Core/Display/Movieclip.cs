@@ -27,7 +27,7 @@ namespace Welrotec.Core.Display
 		public static string MOVIE_COMPLETED = "movie_completed";
 		/// <summary>
 		/// Frames count from 1; in forward play 0 means nothing shown yet, and the first tick moves
-		/// to frame 1.
+		/// to frame 1 (in reverse play totalFrames+1, and the first tick shows totalFrames).
 		/// </summary>
 		private int _movie_currentFrame = 0;
 		private int _movie_totalrow = 2;
@@ -163,7 +163,7 @@ namespace Welrotec.Core.Display
 			if(!_movie_isreverse)
 				_movie_currentFrame=0;
 			else
-				_movie_currentFrame=_movie_totalframes;
+				_movie_currentFrame=_movie_totalframes+1;
 			// The scale shows exactly one cell of the sheet; setCurrentFrame moves the offset to
 			// pick which.
 			this.renderer.material.mainTextureScale = new Vector2(_movie_percentcol,_movie_percentrow);
@@ -224,7 +224,7 @@ namespace Welrotec.Core.Display
 			if(!_movie_isreverse)
 				_movie_currentFrame=0;
 			else
-				_movie_currentFrame=_movie_totalframes;
+				_movie_currentFrame=_movie_totalframes+1;
 			if(Para!=null&&Para.ContainsKey("start")&&(Boolean)Para["start"]==true)
 				this.addEventListener(Event.ENTER_FRAME, enterFrame);
 		}
@@ -551,11 +551,11 @@ namespace Welrotec.Core.Display
 		{
 			_movie_isreverse = true;
 			// Example from 8 to 2: the counter is set to 9, so ticks show 8 down to 2; the clamp
-			// keeps the counter within totalFrames.
+			// keeps the counter within totalFrames+1.
 			_movie_currentFrame = from+1;
-			if(_movie_currentFrame > _movie_totalframes)
+			if(_movie_currentFrame > _movie_totalframes+1)
 			{
-				_movie_currentFrame = _movie_totalframes;
+				_movie_currentFrame = _movie_totalframes+1;
 			}
 			_movie_stopframe = to;
 			this.addEventListener(Event.ENTER_FRAME, enterFrame);

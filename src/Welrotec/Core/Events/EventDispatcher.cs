@@ -80,6 +80,12 @@ namespace Welrotec.Core.Events
 		public void dispatch(string eventName) { Dispatch(eventName, null); }
 		public void dispatch(string eventName, object data) { Dispatch(eventName, data); }
 
+		public bool hasEventListener(string eventName)
+		{
+			List<Delegate> list;
+			return dispatcher_listeners.TryGetValue(eventName, out list) && list.Count > 0;
+		}
+
 		public void clearEvents()
 		{
 			dispatcher_listeners.Clear();

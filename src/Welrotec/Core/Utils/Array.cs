@@ -206,7 +206,7 @@ namespace Welrotec.Core.Utils
 					}
 				} else {
 					int L = My.Count - 1;
-					int startStr = L - Mathf.CeilToInt (Mathf.Abs (startIndex));
+					int startStr = Mathf.Max (L - Mathf.CeilToInt (Mathf.Abs (startIndex)), -1);
 					for (int j = L; j > startStr; j--) {
 						if (My [j] is ArrayList) {
 							tmp.Insert (0, (My [j] as ArrayList).Clone ());
@@ -238,8 +238,8 @@ namespace Welrotec.Core.Utils
 						}
 					}
 					if (deleteCount == -1) {
-						tmpA = this.CopyCoreTo ();
-						My = new ArrayList ();
+						tmpA = new ArrayList (My.GetRange (startIndex, My.Count - startIndex));
+						My.RemoveRange (startIndex, My.Count - startIndex);
 					}
 					if (Value != null) {
 						if (Value is ArrayList) {
@@ -367,6 +367,9 @@ namespace Welrotec.Core.Utils
 						}
 					}
 					ReString += "]";
+					if (i < My.Count - 1) {
+						ReString += ",";
+					}
 				} else {
 					ReString += My [i];
 					if (i < My.Count - 1) {

@@ -68,7 +68,7 @@ namespace Welrotec.Core.Display.Anim
 				}else{
 					Current_Rotation_z = Current_Rotation_z + Add_Rotation_z;
 					base.transform.eulerAngles = new Vector3(0,0,ReverseValue * Current_Rotation_z);
-					if(Current_Rotation_z == 360)
+					if(Mathf.Abs(Current_Rotation_z) >= 360)
 					{
 						if(!isLoop)
 						{
@@ -84,7 +84,7 @@ namespace Welrotec.Core.Display.Anim
 		public void StopAnim()
 		{
 			removeEventListener(Event.ENTER_FRAME,UpdateAnim);
-			base.transform.eulerAngles = new Vector3(0,0,ReverseValue * Source_Rotation_z);
+			base.transform.eulerAngles = new Vector3(0,0,Source_Rotation_z);
 			Current_Rotation_z = 0;
 			isRunAnim = false;
 			isTime = 0;

@@ -100,7 +100,7 @@ namespace Welrotec.Core.Display.Anim{
 								isTime = 0;
 							}else{
 								float ix = WhosTime/UpTime;
-								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y+UpDis*ix,0);
+								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y+UpDis*ix,base.transform.localPosition.z);
 							}
 							break;
 						case 1:
@@ -111,7 +111,7 @@ namespace Welrotec.Core.Display.Anim{
 								isTime = 0;
 							}else{
 								float ix = WhosTime/UpTime;
-								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y+UpDis - UpDis*ix,0);
+								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y+UpDis - UpDis*ix,base.transform.localPosition.z);
 							}
 							break;
 						case 2:
@@ -122,7 +122,7 @@ namespace Welrotec.Core.Display.Anim{
 								isTime = 0;
 							}else{
 								float ix = WhosTime/DownTime;
-								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y-DownDis*ix,0);
+								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y-DownDis*ix,base.transform.localPosition.z);
 							}
 							break;
 						case 3:
@@ -135,7 +135,7 @@ namespace Welrotec.Core.Display.Anim{
 								{
 									StopAnim();		//动画如果不循环播放,则直接退出
 								}else{
-									base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y,0);
+									base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y,base.transform.localPosition.z);
 									if(RanPos==1){
 										UpDis = S_UpDis + Random.Range(-S_UpDis/2,S_UpDis/2);
 										DownDis = S_DownDis + Random.Range(-S_DownDis/2,S_DownDis/2);
@@ -143,7 +143,7 @@ namespace Welrotec.Core.Display.Anim{
 								}
 							}else{
 								float ix = WhosTime/DownTime;
-								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y-DownDis + DownDis*ix,0);
+								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y-DownDis + DownDis*ix,base.transform.localPosition.z);
 							}
 							break;
 						default:
@@ -157,7 +157,7 @@ namespace Welrotec.Core.Display.Anim{
 		protected void StopAnim()
 		{
 			removeEventListener(Event.ENTER_FRAME,UpdateAnim);
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y,0);
+			base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y,base.transform.localPosition.z);
 			isRunAnim = false;
 			AnimDirect = 0;
 			isTime = 0;
