@@ -117,8 +117,6 @@ public class LevelPageTests : IDisposable
 		screen = scene.Show();
 		Assert.Contains("tile 17 (75,180) locked", screen);
 		Assert.DoesNotContain("tile 1 ", screen);
-		scene.Tap("flipPrev");
-		scene.Wait(1);
 
 		scene.Tap("MoreButton");
 		Assert.Contains("android: onEvent MoreGame ", log);
