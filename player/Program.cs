@@ -1,4 +1,4 @@
-// Start program: the part of a Unity player this game needs, and no more (shared/GAPS.md section 5). It sets the
+// Start program: the part of a Unity player this game needs, and no more. It sets the
 // screen (480 x 800) and the paths, builds the stand-in scene (camera with ScreenAdaptation; the stage with
 // GameStage, SoundManage and MusicManage; the prefabs, their scene fields filled with blank placeholders) and lets
 // GameStage.Start run in the engine stand-in's frame loop. Engine scenes are not written as files; art is blank.

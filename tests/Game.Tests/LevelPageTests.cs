@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The level select (LevelPage, LevelSelectThume, LevelIcon, LevelLock) run from the start program's scene (issue 6).
+// The level select (LevelPage, LevelSelectThume, LevelIcon, LevelLock) run from the start program's scene.
 public class LevelPageTests : IDisposable
 {
 	const string NoHost = "http://127.0.0.1:7579/";	// nothing listens there: the text host and the server fail

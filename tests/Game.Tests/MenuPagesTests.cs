@@ -1,4 +1,4 @@
-// Menu, help and high-score pages: every button from the start program's scene (issue 4).
+// Menu, help and high-score pages: every button from the start program's scene.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

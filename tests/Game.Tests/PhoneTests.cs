@@ -1,5 +1,5 @@
 // The phone's messages to "AndroidManager", the package check and its lock page, the web level list first and the
-// iPhone path (issue 8).
+// iPhone path.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// The start program's scene boots the game to its menu (issue 3).
+// The start program's scene boots the game to its menu.
 using System.IO;
 using UnityEngine;
 using Xunit;
