@@ -118,7 +118,7 @@ public class Scene
 		ScreenAdaptation.canDraw = false;
 		ScreenAdaptation.clip_flash_height = ScreenAdaptation.clip_unity_height = 0;
 		ScreenAdaptation.clip_flash_width = ScreenAdaptation.clip_unity_width = 0;
-		DisplayObject.OBEJCT_ID = 0;
+		DisplayObject.OBJECT_ID = 0;
 	}
 
 	void BuildObjects()
@@ -350,7 +350,7 @@ public class Scene
 		return true;
 	}
 
-	static Vector3 FlashToWorld(float x, float y) { return CoordinateSystem.FlsahVerToUnity(new Vector3(x, y, 0)) / 100f; }
+	static Vector3 FlashToWorld(float x, float y) { return CoordinateSystem.FlashVecToUnity(new Vector3(x, y, 0)) / 100f; }
 
 	static Vector2 ToScreen(Vector3 world)
 	{

@@ -8,7 +8,7 @@ public class Constant
     public static int IPHONE = 1;
     public static int ANDROID = 2;
     public static int LANDSCAPE = 1;
-    public static int PORTRAIR = 2;
+    public static int PORTRAIT = 2;
 	public static int SCREENALIGNLEFT = 1;
 	public static int SCREENALIGNCENTER = 2;
 	public static int SCREENALIGNRIGHT = 3;

@@ -37,7 +37,7 @@ public class CoordinateSystem
 	//根据FlashX轴转换到UnityX轴
 	public static float FlashXToUnityX (float x)
 	{
-		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIR) {
+		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIT) {
 			return x - Flash_DesignWidth / 2;
 		} else {
 			return x - Flash_Clip_width / 2;
@@ -46,7 +46,7 @@ public class CoordinateSystem
 	//FlashY轴转UnityY轴
 	public static float FlashYToUnityY (float y)
 	{
-		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIR) {
+		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIT) {
 			return  -y + Flash_DesignHeight / 2;
 		} else {
 			return  -y + Flash_Clip_height / 2;
@@ -54,7 +54,7 @@ public class CoordinateSystem
 	}
 	public static float FlashXToUnityX (DisplayObject parent, float x)
 	{
-		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIR) {
+		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIT) {
 			if (parent is Stage) {				
 				return x - Flash_DesignWidth / 2;				
 			} else {				
@@ -70,7 +70,7 @@ public class CoordinateSystem
 	}
 	public static float FlashYToUnityY (DisplayObject parent, float y)
 	{
-		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIR) {
+		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIT) {
 			if (parent is Stage) {				
 				return  -y + Flash_DesignHeight / 2;				
 			} else {				
@@ -86,7 +86,7 @@ public class CoordinateSystem
 	}
 	public static float UnityXToFlashX (float x)
 	{
-		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIR) {
+		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIT) {
 			return x + Flash_DesignWidth / 2;
 		} else {
 			return x + Flash_Clip_width / 2;
@@ -95,7 +95,7 @@ public class CoordinateSystem
 	//unityx到flashx轴转换
 	public static float UnityXToFlashX (Vector3 pos)
 	{
-		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIR) {
+		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIT) {
 			return pos.x * 100f + Flash_DesignWidth / 2;
 		} else {
 			return pos.x * 100f + Flash_Clip_width / 2;
@@ -103,7 +103,7 @@ public class CoordinateSystem
 	}
 	public static float UnityYToFlashY (float y)
 	{
-		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIR) {
+		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIT) {
 			return Flash_DesignHeight / 2 - y;
 		} else {
 			return Flash_Clip_height / 2 - y;
@@ -112,7 +112,7 @@ public class CoordinateSystem
 
 	public static float UnityXToFlashX (DisplayObject parent, float x)
 	{
-		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIR) {
+		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIT) {
 			if (parent is Stage) {
 				return x + Flash_DesignWidth / 2;
 			} else {				
@@ -129,7 +129,7 @@ public class CoordinateSystem
 
 	public static float UnityYToFlashY (DisplayObject parent, float y)
 	{
-		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIR) {
+		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIT) {
 			if (parent is Stage) {
 				return  Flash_DesignHeight / 2 - y;				
 			} else {
@@ -146,7 +146,7 @@ public class CoordinateSystem
 	//unitytoflashy
 	public static float UnityYToFlashY (Vector3 pos)
 	{
-		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIR) {
+		if (GameData.getInstance ().ScreenMode == Constant.PORTRAIT) {
 			return Flash_DesignHeight / 2 - pos.y * 100f;
 		} else {
 			return Flash_Clip_height / 2 - pos.y * 100f;
@@ -161,7 +161,7 @@ public class CoordinateSystem
 	}
 
 	//flashtounutyvector
-	public static Vector3 FlsahVerToUnity (Vector3 pos)
+	public static Vector3 FlashVecToUnity (Vector3 pos)
 	{
 		pos.x = FlashXToUnityX (pos.x);
 		pos.y = FlashYToUnityY (pos.y);

@@ -33,7 +33,7 @@ public class FlowAds : DisplayObject {
 		if(CanShow()){
 			Http = stage.GetObject().gameObject.AddComponent<UHttp>();
 			Http.transform.parent = transform;
-			Http.addEventListener(UHttp.EVENT_HTTP_LOCDCOMPLTE,loadCompletedHandle);
+			Http.addEventListener(UHttp.EVENT_HTTP_LOADCOMPLETE,loadCompletedHandle);
 			Http.addEventListener(UHttp.EVENT_HTTP_ERROR,loadErrorHandle);
 			Http.Read(GameData.getInstance().flowtujian_icon + ".png", UHttp.image, true, false, Constant.ImageServiceHost + Constant.image_Path);
 		}

@@ -56,7 +56,7 @@ public class GameData : GameBaseData
         
         UmengId = string.Empty;
         packId = "com.GalneRex.JewelsBlitz";
-        ScreenMode = Constant.PORTRAIR;
+        ScreenMode = Constant.PORTRAIT;
         GameConfig.Platform = Constant.ANDROID;
         GameConfig.SaveServiceType = Constant.SAVE_LEVELMODE;
         ScreenAlign = Constant.SCREENALIGNLEFT;

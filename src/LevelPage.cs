@@ -199,7 +199,7 @@ public class LevelPage : PageInterface
 		Http = stage.GetObject().gameObject.AddComponent<UHttp>();
 		Http.transform.parent = transform;
 		
-		Http.addEventListener(UHttp.EVENT_HTTP_LOCDCOMPLTE,loadCompletedHandle);
+		Http.addEventListener(UHttp.EVENT_HTTP_LOADCOMPLETE,loadCompletedHandle);
 		Http.addEventListener(UHttp.EVENT_HTTP_ERROR,loadErrorHandle);
 		Http.Read(GameData.getInstance().config_json_name,UHttp.json);
 	}
@@ -313,7 +313,7 @@ public class LevelPage : PageInterface
 				for(int j = 0; j < thume_pos_ary.Length; j+=2)
 				{
 					float xx = 0,yy = 0;
-					if(GameData.getInstance().ScreenMode == Constant.PORTRAIR)
+					if(GameData.getInstance().ScreenMode == Constant.PORTRAIT)
 					{
 						xx = float.Parse(thume_pos_ary[j]) - ScreenAdaptation.clip_flash_width;
 	        			yy = float.Parse(thume_pos_ary[j+1])- ScreenAdaptation.clip_flash_height;

@@ -108,7 +108,7 @@ public class MainPage : PageInterface
 		levelUO = GameConfig.levelList[LevelConfig.current_level - 1] as levelConfigUO;
 		Http = stage.GetObject().gameObject.AddComponent<UHttp>();
 		Http.transform.parent = transform;
-		Http.addEventListener(UHttp.EVENT_HTTP_LOCDCOMPLTE, LevelLoadedHandle);
+		Http.addEventListener(UHttp.EVENT_HTTP_LOADCOMPLETE, LevelLoadedHandle);
 		Http.addEventListener(UHttp.EVENT_HTTP_ERROR, LevelErrorHandle);
 		try
 		{

@@ -85,7 +85,7 @@ public class PageEffectsManager
             else
             {
                           
-                if (GameData.getInstance().ScreenMode == Constant.PORTRAIR)
+                if (GameData.getInstance().ScreenMode == Constant.PORTRAIT)
                 {
                     CurGameView.x = CoordinateSystem.Flash_Clip_width;
                     iTween.MoveTo(CameraObject.gameObject, iTween.Hash(
@@ -118,7 +118,7 @@ public class PageEffectsManager
         }
         else if (direct.Equals("Back"))
         {
-            if (GameData.getInstance().ScreenMode == Constant.PORTRAIR)
+            if (GameData.getInstance().ScreenMode == Constant.PORTRAIT)
             {
                 CurGameView.x = -CoordinateSystem.Flash_Clip_width;
                 iTween.MoveTo(CameraObject.gameObject, iTween.Hash(
@@ -158,7 +158,7 @@ public class PageEffectsManager
         {
 			ChearBeforeScene ();
 			CurGameView.SetFlashPostion(0, 0);
-			if (GameData.getInstance().ScreenMode == Constant.PORTRAIR) {
+			if (GameData.getInstance().ScreenMode == Constant.PORTRAIT) {
 				CameraObject.gameObject.transform.position = new Vector3 (0, CameraObject.gameObject.transform.position.y, -10);
 			} else {
 				CameraObject.gameObject.transform.position = new Vector3 (CameraObject.gameObject.transform.position.x,0, -10);

@@ -237,7 +237,7 @@ public class PageInterface : AdapteInterface
 		if (DownLoadHttp == null) {
 			DownLoadHttp = stage.GetObject ().gameObject.AddComponent<UHttp> ();
 			DownLoadHttp.transform.parent = transform;
-			DownLoadHttp.addEventListener (UHttp.EVENT_HTTP_LOCDCOMPLTE, DownLoadCompletedHandle);
+			DownLoadHttp.addEventListener (UHttp.EVENT_HTTP_LOADCOMPLETE, DownLoadCompletedHandle);
 			DownLoadHttp.addEventListener (UHttp.EVENT_HTTP_ERROR, DownloadErrorHandle);	
 			DownLoadHttp.Read (IconName + ".png", UHttp.image, true, false, Constant.ImageServiceHost + Constant.image_Path);
 		}

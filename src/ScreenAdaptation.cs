@@ -48,7 +48,7 @@ public class ScreenAdaptation : AdapteInterface
 		
 		float above = 0;
 		
-		if ( GameData.getInstance().ScreenMode == Constant.PORTRAIR )
+		if ( GameData.getInstance().ScreenMode == Constant.PORTRAIT )
 		{
 			below = (float)Screen.width/(float)Screen.height;
 			
@@ -78,7 +78,7 @@ public class ScreenAdaptation : AdapteInterface
         
 		if ( above < below )
 		{
-			if ( GameData.getInstance().ScreenMode == Constant.PORTRAIR )
+			if ( GameData.getInstance().ScreenMode == Constant.PORTRAIT )
 			{
 				if ( below > maxRatio)
 				{

@@ -8,7 +8,7 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
 
     public UHttp() { }
 
-    public static string EVENT_HTTP_LOCDCOMPLTE = "http_locd_comleted";
+    public static string EVENT_HTTP_LOADCOMPLETE = "http_locd_comleted";
     public static string EVENT_HTTP_ERROR = "http_locd_error";
 
     public static int image = 1;
@@ -94,7 +94,7 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
             byte[] pngData = webTexture.EncodeToPNG();
             SaveImageToLocal(GetFileName(FileName, 2), pngData);
             texture = webTexture;
-            dispatch(EVENT_HTTP_LOCDCOMPLTE);
+            dispatch(EVENT_HTTP_LOADCOMPLETE);
         }
         else
         {
@@ -123,7 +123,7 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
         if (www.error == null && www.progress >= 1)
         {
             texture = www.texture;
-            dispatch(EVENT_HTTP_LOCDCOMPLTE);
+            dispatch(EVENT_HTTP_LOADCOMPLETE);
         }
         else
         {
@@ -143,7 +143,7 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
         yield return www;
         if (www.error == null && www.progress >= 1)
         {
-            dispatch(EVENT_HTTP_LOCDCOMPLTE, new Welrotec.Core.Events.EventData(www.text));
+            dispatch(EVENT_HTTP_LOADCOMPLETE, new Welrotec.Core.Events.EventData(www.text));
         }
         else
         { dispatch(EVENT_HTTP_ERROR); }
@@ -175,7 +175,7 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
         if (www.error == null && www.progress >= 1)
         {
             SaveTxtToLocal(GetFileName(Url, 2), www.text);//保存WEB数据到本地
-            dispatch(EVENT_HTTP_LOCDCOMPLTE, new Welrotec.Core.Events.EventData(www.text));
+            dispatch(EVENT_HTTP_LOADCOMPLETE, new Welrotec.Core.Events.EventData(www.text));
         }
         else
         {
@@ -204,12 +204,12 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
 
     public void ReadResourcesImage(string Url)
     {
-        texture = Resources.Load(GetFileName(Url, 1)) as Texture; dispatch(EVENT_HTTP_LOCDCOMPLTE);
+        texture = Resources.Load(GetFileName(Url, 1)) as Texture; dispatch(EVENT_HTTP_LOADCOMPLETE);
     }
 
     public void ReadResourcesJSON(string Url)
     {
-        string txt = (Resources.Load(GetFileName(Url, 1)) as TextAsset).text; dispatch(EVENT_HTTP_LOCDCOMPLTE, new Welrotec.Core.Events.EventData(txt));
+        string txt = (Resources.Load(GetFileName(Url, 1)) as TextAsset).text; dispatch(EVENT_HTTP_LOADCOMPLETE, new Welrotec.Core.Events.EventData(txt));
     }
 
     public Texture GetTexture()

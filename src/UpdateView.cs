@@ -26,7 +26,7 @@ public class UpdateView : DisplayObjectContainer
 
         Http = stage.GetObject().gameObject.AddComponent<UHttp>();
         Http.transform.parent = transform;
-        Http.addEventListener(UHttp.EVENT_HTTP_LOCDCOMPLTE, loadCompletedHandle);
+        Http.addEventListener(UHttp.EVENT_HTTP_LOADCOMPLETE, loadCompletedHandle);
         Http.addEventListener(UHttp.EVENT_HTTP_ERROR, loadErrorHandle);
         Http.Read(GameData.getInstance().config_json_name, UHttp.json, false, false, Constant.TxtServiceHost + GameData.getInstance().ConfigFilePath);
     }

@@ -135,7 +135,7 @@ public class WindowsBase : AdapteInterface {
 	}
 
 
-	if(GameData.getInstance().ScreenMode == Constant.PORTRAIR){
+	if(GameData.getInstance().ScreenMode == Constant.PORTRAIT){
 		y -= ScreenAdaptation.clip_flash_height;
 	}
 

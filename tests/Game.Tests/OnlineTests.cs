@@ -78,7 +78,7 @@ public class OnlineTests : IDisposable
 		Assert.DoesNotContain("window", scene.Show());
 		var http = new GameObject().AddComponent<UHttp>();	// an image by its full address
 		bool loaded = false;
-		http.addEventListener(UHttp.EVENT_HTTP_LOCDCOMPLTE, () => loaded = true);
+		http.addEventListener(UHttp.EVENT_HTTP_LOADCOMPLETE, () => loaded = true);
 		http.Read("http://127.0.0.1:7941/images/icon/flowicon.png", UHttp.image);
 		scene.Wait(1);
 		Assert.True(loaded);

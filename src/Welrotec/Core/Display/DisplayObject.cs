@@ -18,37 +18,37 @@ public class DisplayObject : EventDispatcher, IAdapte
 	{
 		get
 		{
-			if (display_has_obejcts == null)
+			if (display_has_objects == null)
 			{
-				display_has_obejcts = new DynamicObject();
+				display_has_objects = new DynamicObject();
 			}
-			if (display_has_obejcts.ContainsKey(key) != -1)
+			if (display_has_objects.ContainsKey(key) != -1)
 			{
-				return display_has_obejcts[key, "object"];
+				return display_has_objects[key, "object"];
 			}
 			return null;
 		}
 		set
 		{
-			if (display_has_obejcts == null)
+			if (display_has_objects == null)
 			{
-				display_has_obejcts = new DynamicObject();
+				display_has_objects = new DynamicObject();
 			}
-			if (display_has_obejcts.ContainsKey(key) != -1)
+			if (display_has_objects.ContainsKey(key) != -1)
 			{
-				display_has_obejcts[key, "object"] = value;
+				display_has_objects[key, "object"] = value;
 			}
 			else
 			{
-				display_has_obejcts.Add(key, value);
+				display_has_objects.Add(key, value);
 			}
 		}
 	}
-    public void clearHasObejcts()
+    public void clearHasObjects()
 	{
-        display_has_obejcts = null;
+        display_has_objects = null;
 	}
-    public static int OBEJCT_ID = 0;
+    public static int OBJECT_ID = 0;
     private int display_mc_id = 0;
     /// <summary>
     /// 获取或设置当前对象的自身Id
@@ -67,7 +67,7 @@ public class DisplayObject : EventDispatcher, IAdapte
     }
     public void Adapte()
     {
-        if (GameData.getInstance().ScreenMode == Constant.PORTRAIR)
+        if (GameData.getInstance().ScreenMode == Constant.PORTRAIT)
         {
             y -= ScreenAdaptation.clip_flash_height;
         }
@@ -240,7 +240,7 @@ public class DisplayObject : EventDispatcher, IAdapte
             return false;
 
         Vector2 tmp_pos = new Vector3(point.x, point.y);
-        tmp_pos = CoordinateSystem.FlsahVerToUnity(tmp_pos);
+        tmp_pos = CoordinateSystem.FlashVecToUnity(tmp_pos);
         tmp_pos = tmp_pos / 100;
 
        return hitPointTest(tmp_pos);
@@ -993,7 +993,7 @@ public class DisplayObject : EventDispatcher, IAdapte
             display_mc_root = null;
             display_mc_stage = null;
             display_mc_parent = null;
-			clearHasObejcts ();
+			clearHasObjects ();
             clearEvents();
 			base.Dispose ();
 
@@ -1009,7 +1009,7 @@ public class DisplayObject : EventDispatcher, IAdapte
         }
     }
     #endregion
-	private DynamicObject display_has_obejcts = null;
+	private DynamicObject display_has_objects = null;
     private SpriteMask display_mc_mask = null;
     /// <summary>
     /// 显示对象场景的根节点(SetRoot设置更新)

@@ -94,7 +94,7 @@ public class DisplayObjectContainer : InteractiveObject
             print("child had be add");
             return null;
         }
-		child.objectId = ++OBEJCT_ID;
+		child.objectId = ++OBJECT_ID;
         child.name = "obejct" + child.objectId;
 
         if (child is DisplayObjectContainer)
