@@ -13,7 +13,7 @@ public class ComboTip : DisplayObjectContainer{
 		
 		timer = stage.GetObject().gameObject.AddComponent<Welrotec.Core.Utils.Timer>();
         addChild(timer, true);
-        timer.init((int)TimerEvent.TYPE.ONELOOP_UPDATE, 0.4f, 10000,null);
+        timer.init((int)TimerEvent.TYPE.ONELOOP_UPDATE, 0.4f, Welrotec.Core.Utils.Timer.TIMER_ENDLESS,null);
 		timer.addEventListener(TimerEvent.TIMER,UpdateFrame);
 		timer.addEventListener(TimerEvent.TIMER_COMPLETE,FrameCompleted);
 		Hide();

@@ -14,11 +14,11 @@ public class CoordinateSystem
 	public static float Flash_Clip_width;
 	public static float Flash_Clip_height;
 	//unity横纵设计尺寸
-	public static float Unity_DesignWidth = (float)4.8;
-	public static float Unity_DesignHeight = (float)8;
+	public static float Unity_DesignWidth = 4.8f;
+	public static float Unity_DesignHeight = 8f;
 	//flash横纵尺寸
-	public static float Flash_DesignWidth = (float)480;
-	public static float Flash_DesignHeight = (float)800;
+	public static float Flash_DesignWidth = 480f;
+	public static float Flash_DesignHeight = 800f;
 	//横纵比
 	public static float XRatio = 1;
 	public static float YRatio = 1;

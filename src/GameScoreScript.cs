@@ -163,7 +163,7 @@ public class GameScoreScript : DisplayObjectContainer
 				}
 				else
 				{
-                    tmp_num = (int)Mathf.Floor(score / (float)Mathf.Pow(10, i)) % 10;
+                    tmp_num = (int)Mathf.Floor(score / Mathf.Pow(10, i)) % 10;
                     Num NumSp = (NumList[i] as Num);
 
                     if (
@@ -225,11 +225,11 @@ public class GameScoreScript : DisplayObjectContainer
             if (this.align.Equals("left"))
             {
                 p = weiNum - p - 1;
-                return numWidth * p + numWidth / (float)2;
+                return numWidth * p + numWidth / 2;
             }
             else if (this.align.Equals("right"))
             {
-                return -numWidth * p - numWidth / (float)2;
+                return -numWidth * p - numWidth / 2;
             }
             else
             {
@@ -239,7 +239,7 @@ public class GameScoreScript : DisplayObjectContainer
                 }
                 else
                 {
-                    return (Mathf.Floor(weiNum / 2) - p) * numWidth - numWidth / (float)2;
+                    return (Mathf.Floor(weiNum / 2) - p) * numWidth - numWidth / 2;
                 }
             }
 		}

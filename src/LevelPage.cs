@@ -294,8 +294,8 @@ public class LevelPage : PageInterface
 		start_id = int.Parse(start_end[1]);
 		end_id = int.Parse(start_end[2]);
 		
-		prevEnable = (start_id > 1) ? true : false;
-		nextEnable = (end_id < LevelConfig.total_level) ? true : false;
+		prevEnable = start_id > 1;
+		nextEnable = end_id < LevelConfig.total_level;
 		
 		ArrayList tmp_Ary = LevelConfig.map[map_id] as ArrayList;
 		

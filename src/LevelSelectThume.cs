@@ -125,7 +125,7 @@ public class LevelSelectThume : SelectPointBase {
 		if (BestScore > 0) {
 			int Value = BestScore;
 			//转换为分钟
-			int minute = Mathf.FloorToInt (Value / (float)60);
+			int minute = Mathf.FloorToInt (Value / 60f);
 			//得到剩余的秒
 			Value -= minute * 60;
 			

@@ -28,7 +28,7 @@ public class LevelTip : WindowsBase {
 		WinInAnimType = WindowsBase.AnimType.MoveFrom_RightToLeft;
 		WinOutAnimType = WindowsBase.AnimType.MoveTo_RightToLeft;
 
-		Init((int)0, null);
+		Init(0, null);
 	}
 
 	override protected void WindowsIn() {

@@ -24,9 +24,9 @@ public class NewTimer	:	Welrotec.Core.Display.DisplayObjectContainer{
 		this.repeatCount = repeatCount;
 		this.currentCount = 0;
 
-		timer = (stage.GetObject()).gameObject.AddComponent<Welrotec.Core.Utils.Timer>();
+		timer = stage.GetObject().gameObject.AddComponent<Welrotec.Core.Utils.Timer>();
 		addChild(timer, true);
-		timer.init(1,delay/1000,10000,null);
+		timer.init(Welrotec.Core.Utils.Timer.TIMER_LOOP_TIMES,delay/1000,Welrotec.Core.Utils.Timer.TIMER_ENDLESS,null);
 		timer.addEventListener(TimerEvent.TIMER,timerEventListener);
 	}
 

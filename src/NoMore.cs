@@ -8,7 +8,7 @@ public class NoMore : WindowsBase {
 	}
 
 	public void init() {
-		Init((int)0, null);
+		Init(0, null);
 	}
 
 	override protected void WindowsOut(string Type) {

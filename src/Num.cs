@@ -97,10 +97,10 @@ public class Num : DisplayObjectContainer
 		}
 		else
 		{
-			bool cant = true && (currentNum != tmp);
+			bool changed = currentNum != tmp;
 			
-			visible = cant;
-			if (cant)
+			visible = changed;
+			if (changed)
 			{
 				Gone(NumberArray[currentNum] as DisplayObject);
 				currentNum = tmp;

@@ -324,7 +324,7 @@ public class PageInterface : AdapteInterface
 			addChild (TipContainer, true);
 		}
 		
-		if (!WindowsBase.ContainWindow (25)) {
+		if (!WindowsBase.ContainWindow (Tip.WindowId)) {
 			if (fontPara == null) {
 				fontPara = new Hashtable ();
 				fontPara.Add ("offY", -15f);

@@ -239,7 +239,7 @@ public class DisplayObject : EventDispatcher, IAdapte
         if (gameObject.collider2D == null)
             return false;
 
-        Vector2 tmp_pos = new Vector3(point.x, point.y);
+        Vector2 tmp_pos = new Vector2(point.x, point.y);
         tmp_pos = CoordinateSystem.FlashVecToUnity(tmp_pos);
         tmp_pos = tmp_pos / 100;
 
@@ -530,8 +530,7 @@ public class DisplayObject : EventDispatcher, IAdapte
 	{
 		get
 		{
-            bool comlation = true;
-			return gameObject.activeSelf == comlation;	
+			return gameObject.activeSelf;	
 		}
 		
 		set

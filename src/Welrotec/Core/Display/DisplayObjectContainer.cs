@@ -66,7 +66,7 @@ public class DisplayObjectContainer : InteractiveObject
         }
         for (int i = 0; i < container_childsList.Count; i++)
         {
-            if ((container_childsList[i] is DisplayObjectContainer))
+            if (container_childsList[i] is DisplayObjectContainer)
             {
                 if ((container_childsList[i] as DisplayObjectContainer).hitTest(point))
                 {
@@ -182,7 +182,7 @@ public class DisplayObjectContainer : InteractiveObject
 
             if ((container_childsList[i] as DisplayObject).name == Name)
             {
-                return (container_childsList[i] as DisplayObject);
+                return container_childsList[i] as DisplayObject;
             }
         }
         return null;
@@ -194,7 +194,7 @@ public class DisplayObjectContainer : InteractiveObject
     public DisplayObject getChildAt(int Id)
     {
 
-        return (container_childsList[Id] as DisplayObject);
+        return container_childsList[Id] as DisplayObject;
     }
 	/// <summary>
 	/// 从子显示对象列表中移除一个子显示对象，然后将该子显示对象放到垃圾回收站中。
@@ -253,7 +253,7 @@ public class DisplayObjectContainer : InteractiveObject
     {
         if (Index >= 0 && Index < numChildren)
         {
-            DisplayObject tmp = (container_childsList[Index] as DisplayObject);
+            DisplayObject tmp = container_childsList[Index] as DisplayObject;
             removeChild(tmp, remove);
             if (!remove)
             {

@@ -257,7 +257,7 @@ namespace Welrotec.Core.Display
 				GraphicsLine CurLine = GetGraphicsLineFromPool();
 				if (CurLine == null)
 				{
-					CurLine = (GraphicsLine)DrawGraphicsLine();//绘制图形
+					CurLine = DrawGraphicsLine();//绘制图形
 				}
 				CurLine.DrawLine(GroupBeginPostion,CurPos);
 				if(!GroupLineArrs.Contains(CurLine))

@@ -33,7 +33,7 @@ namespace Welrotec.Core.Display
 			{return interactive_mouseEnabled && colliderEnable;}
 			set
 			{
-				colliderEnable = interactive_mouseEnabled = value ? true : false;
+				colliderEnable = interactive_mouseEnabled = value;
 			}
 		}
 		// 设置与获取flash coll

@@ -169,7 +169,7 @@ namespace Welrotec.Core.Display
 			this.renderer.material.mainTextureScale = new Vector2(_movie_percentcol,_movie_percentrow);
 			// Without start set to true nothing plays until play, gotoAndPlay or another method
 			// adds the listener.
-			if(Para!=null&&Para.ContainsKey("start")&&(Boolean)Para["start"]==true)
+			if(Para!=null&&Para.ContainsKey("start")&&(Boolean)Para["start"])
 				this.addEventListener(Event.ENTER_FRAME, enterFrame);
 		}
 		
@@ -225,7 +225,7 @@ namespace Welrotec.Core.Display
 				_movie_currentFrame=0;
 			else
 				_movie_currentFrame=_movie_totalframes+1;
-			if(Para!=null&&Para.ContainsKey("start")&&(Boolean)Para["start"]==true)
+			if(Para!=null&&Para.ContainsKey("start")&&(Boolean)Para["start"])
 				this.addEventListener(Event.ENTER_FRAME, enterFrame);
 		}
 		public void enterFrame()
@@ -266,7 +266,7 @@ namespace Welrotec.Core.Display
 						_movie_currentFrame++;
 						// Reaching the stop frame removes the listener inside setCurrentFrame, so
 						// playback halts after showing it.
-						setCurrentFrame(_movie_currentFrame, _movie_currentFrame==_movie_stopframe?true:false);
+						setCurrentFrame(_movie_currentFrame, _movie_currentFrame==_movie_stopframe);
 						_movie_nexttime = Time.time+_movie_speed;
 						
 						if(_movie_currentFrame == _movie_totalframes&&!_movie_animloop)
@@ -317,7 +317,7 @@ namespace Welrotec.Core.Display
 					if(_movie_currentFrame-1 >= 1)
 					{
 						_movie_currentFrame--;
-						setCurrentFrame(_movie_currentFrame, _movie_currentFrame==_movie_stopframe?true:false);
+						setCurrentFrame(_movie_currentFrame, _movie_currentFrame==_movie_stopframe);
 						_movie_nexttime = Time.time+_movie_speed;
 						
 						if(_movie_currentFrame <= 1&&!_movie_animloop)
@@ -376,11 +376,11 @@ namespace Welrotec.Core.Display
 					// parent's game object.
 					if(_movie_handle_target!=null)
 					{
-						_movie_handle_target.SendMessage(((string)(frameScript[position])));
+						_movie_handle_target.SendMessage((string)frameScript[position]);
 					}
 					else
 					{
-						this.parent.gameObject.SendMessage((string)(frameScript[position]));
+						this.parent.gameObject.SendMessage((string)frameScript[position]);
 					}
 				}
 			}
