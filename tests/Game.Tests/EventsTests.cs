@@ -94,7 +94,7 @@ public class EventsTests
 	{
 		var array = new Welrotec.Core.Utils.Array(new ArrayList { 1, 2, 3, 4 });
 		Assert.Equal(new[] { 2, 3, 4 }, array.splice(1, -1, 9).Cast<int>());
-		Assert.Equal(new[] { 1, 9 }, array.My.Cast<int>());
+		Assert.Equal(new[] { 1, 9 }, array.items.Cast<int>());
 	}
 
 	[Fact]

@@ -166,7 +166,7 @@ namespace Welrotec.Core.Display
 				Debug.Log("point number must max than 3");
 				return;
 			}
-			Vector3 []Posarr = new Vector3[PosArr.Count];
+			Vector3 []vertices = new Vector3[PosArr.Count];
 			for(int i=0;i<PosArr.Count;i++)
 			{
 				float xx = (PosArr[i] as Point).x;
@@ -184,15 +184,15 @@ namespace Welrotec.Core.Display
 					xx = CoordinateSystem.FlashXToUnityX(xx)/100f;
 					yy = CoordinateSystem.FlashYToUnityY(yy)/100f;
 				}
-				Posarr[i] = new Vector3(xx,yy,0f);
+				vertices[i] = new Vector3(xx,yy,0f);
 			}
 			// Triangulates as a zigzag strip that walks start up and end down alternately,
 			// assuming the points run in order around the outline. Five points 0..4 give (0,1,4),
 			// (1,3,4), (1,2,3).
-			int tri_num = Posarr.Length-2;//三角形数目
+			int tri_num = vertices.Length-2;//三角形数目
 			int []tri = new int[tri_num*3];
 			int start = 0;
-			int end = Posarr.Length-1;
+			int end = vertices.Length-1;
 			for(int i=1;i<=tri_num;i++)
 			{
 				if(i%2==1)//奇数
@@ -213,7 +213,7 @@ namespace Welrotec.Core.Display
 			FaceObject.transform.parent = this.transform;
 			MeshFilter meshFilter = FaceObject.GetComponent(typeof(MeshFilter)) as MeshFilter;
 			Mesh mesh = meshFilter.mesh;
-			mesh.vertices = Posarr;
+			mesh.vertices = vertices;
 			mesh.triangles = tri;
 		}
 		//使用lineTo来添加点 为了解决绘制速度过慢的问题 这里添加一个group的东西将一次绘制的图形全部绘制进来

@@ -17,7 +17,7 @@ namespace Welrotec.Core.Display
 		public Sprite[] movieClips_link;//Bitmap clips
 		protected ArrayList moviesArr;
 		private Sprite _currentClip;
-		private Hashtable _frameNameHas;//给某一帧加上一个别名便于操作
+		private Hashtable _frameNames;//给某一帧加上一个别名便于操作
 		/// <summary>
 		/// -1 means no clip has been shown yet.
 		/// </summary>
@@ -43,7 +43,7 @@ namespace Welrotec.Core.Display
 		{
 			_movie_totalframes =  movieClips_link.Length;
 			moviesArr = new ArrayList();
-			_frameNameHas = new Hashtable();
+			_frameNames = new Hashtable();
 			if(add)
 				addMovies();
 		}
@@ -65,11 +65,11 @@ namespace Welrotec.Core.Display
 		public void setFrameName(int frame, string Name)
 		{
 			// Re-registering a name moves it to the new frame.
-			if(_frameNameHas.ContainsKey(Name))
+			if(_frameNames.ContainsKey(Name))
 			{
-				_frameNameHas.Remove(Name);
+				_frameNames.Remove(Name);
 			}
-			_frameNameHas.Add(Name, frame);
+			_frameNames.Add(Name, frame);
 		}
 		
 		public Sprite currentClip{
@@ -104,7 +104,7 @@ namespace Welrotec.Core.Display
 		{
 			// The name must be registered: the Hashtable returns null for an unknown key, and
 			// unboxing that to int throws.
-			int frame = (int)_frameNameHas[frameName];
+			int frame = (int)_frameNames[frameName];
 			gotoAndStop(frame);
 		}
 		public void gotoAndPlay(int frame){}

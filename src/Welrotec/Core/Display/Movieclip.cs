@@ -365,7 +365,7 @@ namespace Welrotec.Core.Display
 			
 		}
 		
-		private void setCurrentFrame(int frame, Boolean sframe)
+		private void setCurrentFrame(int frame, Boolean atStopFrame)
 		{	
 			// Frame scripts run on every frame change, including goto calls, not only during play.
 			_movie_currentFrame = frame;
@@ -392,7 +392,7 @@ namespace Welrotec.Core.Display
 				int col = (frame-1)%_movie_totalcol;
 				this.renderer.material.mainTextureOffset = new Vector2(_movie_percentcol*col,_movie_percentrow*row);
 			}
-			if(sframe)
+			if(atStopFrame)
 				this.removeEventListener(Event.ENTER_FRAME, enterFrame);
 		}
 		//跳转到某一帧

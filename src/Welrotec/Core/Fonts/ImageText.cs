@@ -213,19 +213,19 @@ namespace Welrotec.Core.Fonts
 			//left center right
 			if(align == alignCenter)
 			{
-				float cx2 = w/2f/100f;
+				float shiftX = w/2f/100f;
 				for(i = 0;i<n;++i)
 				{
 					GameObject fo = myArr[i] as GameObject;
-					fo.transform.localPosition = new Vector3(fo.transform.localPosition.x-cx2,fo.transform.localPosition.y,fo.transform.localPosition.z);
+					fo.transform.localPosition = new Vector3(fo.transform.localPosition.x-shiftX,fo.transform.localPosition.y,fo.transform.localPosition.z);
 				}
 			}else if(align == alignRight)
 			{
-				float cx2 = w/100f;
+				float shiftX = w/100f;
 				for(i = 0;i<n;++i)
 				{
 					GameObject fo = myArr[i] as GameObject;
-					fo.transform.localPosition = new Vector3(fo.transform.localPosition.x-cx2,fo.transform.localPosition.y,fo.transform.localPosition.z);
+					fo.transform.localPosition = new Vector3(fo.transform.localPosition.x-shiftX,fo.transform.localPosition.y,fo.transform.localPosition.z);
 				}
 			}
 			myArr = null;

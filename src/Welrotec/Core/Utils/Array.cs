@@ -8,13 +8,13 @@ namespace Welrotec.Core.Utils
 	public class Array
 	{
 
-		public ArrayList My;
+		public ArrayList items;
 		public Boolean check = true;
 		public System.Object defaultsvalue = 0;
 
 		public Array (int row = 0, int col = 0, System.Object value = null)
 		{
-			My = new ArrayList ();
+			items = new ArrayList ();
 			if (value != null) {
 				defaultsvalue = value;
 			}
@@ -24,11 +24,11 @@ namespace Welrotec.Core.Utils
 					for (int j = 0; j < col; j++) {
 						A.Add (value);
 					}
-					My.Add (A);
+					items.Add (A);
 				}
 			} else if (row > 0 && col == 0) {
 				for (int i = 0; i < row; i++) {
-					My.Add (value);
+					items.Add (value);
 				}
 			}
 		}
@@ -36,19 +36,19 @@ namespace Welrotec.Core.Utils
 		
 		public Array (ArrayList Value)
 		{
-			My = new ArrayList ();
+			items = new ArrayList ();
 			for (int i = 0; i < Value.Count; i++) {
 				if (Value [i] is ArrayList) {
-					My.Add ((Value [i] as ArrayList).Clone ());
+					items.Add ((Value [i] as ArrayList).Clone ());
 				} else {
-					My.Add (Value [i]);
+					items.Add (Value [i]);
 				}
 			}
 		}
 		
 		public Array (System.Object type, params System.Object[] args)
 		{
-			My = new ArrayList ();
+			items = new ArrayList ();
 			if (type.Equals ("int")) {
 				defaultsvalue = 0;
 			} else if (type.Equals ("string")) {
@@ -60,9 +60,9 @@ namespace Welrotec.Core.Utils
 			}
 			for (int i = 0; i < args.Length; i++) {
 				if (args [i] is ArrayList) {
-					My.Add ((args [i] as ArrayList).Clone ());
+					items.Add ((args [i] as ArrayList).Clone ());
 				} else {
-					My.Add (args [i]);
+					items.Add (args [i]);
 				}
 			} 
 		}
@@ -73,23 +73,23 @@ namespace Welrotec.Core.Utils
 		
 		public System.Object this [int index] {
 			get {
-				checkArrayLength (My, index);
-				return My [index];
+				checkArrayLength (items, index);
+				return items [index];
 			}
 			set {
-				checkArrayLength (My, index);
-				My [index] = value;
+				checkArrayLength (items, index);
+				items [index] = value;
 			}
 		}
 		
 		public System.Object this [int row, int col] {
 			get {
-				ArrayList NArray = My [row] as ArrayList;
+				ArrayList NArray = items [row] as ArrayList;
 				checkArrayLength (NArray, col);
 				return NArray [col];
 			}
 			set {
-				ArrayList NArray = My [row] as ArrayList;
+				ArrayList NArray = items [row] as ArrayList;
 				checkArrayLength (NArray, col);
 				NArray [col] = value;
 			}
@@ -98,20 +98,20 @@ namespace Welrotec.Core.Utils
 		
 		public int Count {
 			get {
-				return My.Count;
+				return items.Count;
 			}
 		}
 		
 		public int length {
 			get {
-				return My.Count;
+				return items.Count;
 			}
 		}
 		
 		public Boolean Contains (System.Object Value)
 		{
-			for (int i = 0; i < My.Count; i++) {
-				if (System.Object.Equals (My [i], Value)) {
+			for (int i = 0; i < items.Count; i++) {
+				if (System.Object.Equals (items [i], Value)) {
 					return true;
 				}
 			}
@@ -120,20 +120,20 @@ namespace Welrotec.Core.Utils
 		
 		public void Add (System.Object Value)
 		{
-			My.Add (Value);
+			items.Add (Value);
 		}
 		
 		public int IndexOf (object Value)
 		{
-			return My.IndexOf (Value);
+			return items.IndexOf (Value);
 		}
 		
 		public System.Object pop ()
 		{
-			if (My.Count > 0) {
-				int Index = My.Count - 1;
-				object o = My [Index];
-				My.RemoveAt (Index);
+			if (items.Count > 0) {
+				int Index = items.Count - 1;
+				object o = items [Index];
+				items.RemoveAt (Index);
 				return o;
 			}
 			return null;
@@ -141,18 +141,18 @@ namespace Welrotec.Core.Utils
 		
 		public void push (object Value)
 		{
-			My.Add (Value);
+			items.Add (Value);
 		}
 		
 		public void reverse ()
 		{
-			My.Reverse ();
+			items.Reverse ();
 		}
 		
 		public System.Object shift ()
 		{
-			object o = My [0];
-			My.RemoveAt (0);
+			object o = items [0];
+			items.RemoveAt (0);
 			return o;
 		}
 		
@@ -161,12 +161,12 @@ namespace Welrotec.Core.Utils
 			if (Value is ArrayList) {
 				int L = (Value as ArrayList).Count;
 				for (int i = 0; i < L; i++) {
-					My.Insert (i, (Value as ArrayList) [i]);
+					items.Insert (i, (Value as ArrayList) [i]);
 				}
 			} else {
-				My.Insert (0, Value);
+				items.Insert (0, Value);
 			} 
-			return My.Count;
+			return items.Count;
 		}
 		
 		public ArrayList slice (int startIndex = 0, int endIndex = 10000)
@@ -174,44 +174,44 @@ namespace Welrotec.Core.Utils
 			ArrayList tmp = new ArrayList ();
 			if (endIndex < 10000) {
 				if (endIndex >= 0) {
-					if (startIndex >= 0 && startIndex < endIndex && endIndex <= My.Count) {
+					if (startIndex >= 0 && startIndex < endIndex && endIndex <= items.Count) {
 						for (int j = startIndex; j < endIndex; j++) {
-							if (My [j] is ArrayList) {
-								tmp.Add ((My [j] as ArrayList).Clone ());
+							if (items [j] is ArrayList) {
+								tmp.Add ((items [j] as ArrayList).Clone ());
 							} else {
-								tmp.Add (My [j]);
+								tmp.Add (items [j]);
 							}
 						}
 					}
 				} else {
-					int L = My.Count - startIndex - Mathf.CeilToInt (Mathf.Abs (endIndex));
+					int L = items.Count - startIndex - Mathf.CeilToInt (Mathf.Abs (endIndex));
 					if (startIndex >= 0 && L > 0) {
 						for (int j = 0; j < L; j++) {
-							if (My [startIndex + j] is ArrayList) {
-								tmp.Add ((My [startIndex + j] as ArrayList).Clone ());
+							if (items [startIndex + j] is ArrayList) {
+								tmp.Add ((items [startIndex + j] as ArrayList).Clone ());
 							} else {
-								tmp.Add (My [startIndex + j]);
+								tmp.Add (items [startIndex + j]);
 							}
 						}
 					}
 				}
 			} else {
 				if (startIndex >= 0) {
-					for (int j = startIndex; j<My.Count; j++) {	
-						if (My [j] is ArrayList) {
-							tmp.Add ((My [j] as ArrayList).Clone ());
+					for (int j = startIndex; j<items.Count; j++) {	
+						if (items [j] is ArrayList) {
+							tmp.Add ((items [j] as ArrayList).Clone ());
 						} else {
-							tmp.Add (My [j]);
+							tmp.Add (items [j]);
 						}
 					}
 				} else {
-					int L = My.Count - 1;
-					int startStr = Mathf.Max (L - Mathf.CeilToInt (Mathf.Abs (startIndex)), -1);
-					for (int j = L; j > startStr; j--) {
-						if (My [j] is ArrayList) {
-							tmp.Insert (0, (My [j] as ArrayList).Clone ());
+					int L = items.Count - 1;
+					int stopIndex = Mathf.Max (L - Mathf.CeilToInt (Mathf.Abs (startIndex)), -1);
+					for (int j = L; j > stopIndex; j--) {
+						if (items [j] is ArrayList) {
+							tmp.Insert (0, (items [j] as ArrayList).Clone ());
 						} else {
-							tmp.Insert (0, My [j]);
+							tmp.Insert (0, items [j]);
 						}
 					}
 				}
@@ -225,12 +225,12 @@ namespace Welrotec.Core.Utils
 			ArrayList tmpA = new ArrayList ();
 			int i = 0;
 			if (startIndex >= 0) {
-				if (startIndex < My.Count) {
+				if (startIndex < items.Count) {
 					if (deleteCount > 0) {
 						for (i = 0; i < deleteCount; i++) {
-							if (startIndex < My.Count) {
-								object item = My [startIndex];
-								My.RemoveAt (startIndex);
+							if (startIndex < items.Count) {
+								object item = items [startIndex];
+								items.RemoveAt (startIndex);
 								tmpA.Add (item);
 							} else {
 								break;
@@ -238,42 +238,42 @@ namespace Welrotec.Core.Utils
 						}
 					}
 					if (deleteCount == -1) {
-						tmpA = new ArrayList (My.GetRange (startIndex, My.Count - startIndex));
-						My.RemoveRange (startIndex, My.Count - startIndex);
+						tmpA = new ArrayList (items.GetRange (startIndex, items.Count - startIndex));
+						items.RemoveRange (startIndex, items.Count - startIndex);
 					}
 					if (Value != null) {
 						if (Value is ArrayList) {
 							int L = (Value as ArrayList).Count;
 							for (i = 0; i < L; i++) {
-								My.Insert (startIndex + i, (Value as ArrayList) [i]);
+								items.Insert (startIndex + i, (Value as ArrayList) [i]);
 							}
 						} else {
-							My.Insert (startIndex, Value);
+							items.Insert (startIndex, Value);
 						}
 					}
 				} else {
 					if (Value != null) {
 						if (Value is ArrayList) {
-							ArrayList Are = Value as ArrayList;
-							int L = Are.Count;
+							ArrayList list = Value as ArrayList;
+							int L = list.Count;
 							for (i = 0; i < L; i++) {
 							
-								My.Add (Are [i]);
+								items.Add (list [i]);
 							}
 						} else {
 						
-							My.Add (Value);
+							items.Add (Value);
 						}
 					}
 				}
 			} else {
-				int trueStart = My.Count - Mathf.CeilToInt (Mathf.Abs (startIndex));
+				int trueStart = items.Count - Mathf.CeilToInt (Mathf.Abs (startIndex));
 				if (trueStart >= 0) {
 					if (deleteCount > 0) {
 						for (i = 0; i < deleteCount; i++) {
-							if (trueStart < My.Count) {
-								object item = My [trueStart];
-								My.RemoveAt (trueStart);
+							if (trueStart < items.Count) {
+								object item = items [trueStart];
+								items.RemoveAt (trueStart);
 								tmpA.Add (item);
 							} else {
 								break;
@@ -284,21 +284,21 @@ namespace Welrotec.Core.Utils
 						if (Value is ArrayList) {
 							int L = (Value as ArrayList).Count;
 							for (i = 0; i < L; i++) {
-								My.Insert (trueStart + i, (Value as ArrayList) [i]);
+								items.Insert (trueStart + i, (Value as ArrayList) [i]);
 							}
 						} else {
-							My.Insert (trueStart, Value);
+							items.Insert (trueStart, Value);
 						}
 					}
 				} else {
 					if (Value is ArrayList) {
-						ArrayList Are = Value as ArrayList;
-						int L = Are.Count;
+						ArrayList list = Value as ArrayList;
+						int L = list.Count;
 						for (i = 0; i < L; i++) {
-							My.Insert (i, Are [i]);
+							items.Insert (i, list [i]);
 						}
 					} else {
-						My.Insert (i, Value);
+						items.Insert (i, Value);
 					}
 				}
 				
@@ -309,30 +309,30 @@ namespace Welrotec.Core.Utils
 		public void RandomOrder ()
 		{
 			object old;
-			int L = My.Count;
-			int RD = 0;
+			int L = items.Count;
+			int swapIndex = 0;
 			for (int j = 0; j<L; j++) {
-				RD = UnityEngine.Random.Range (0, L);
-				if (j != RD) {
-					old = My [RD];
-					My [RD] = My [j];
-					My [j] = old;
+				swapIndex = UnityEngine.Random.Range (0, L);
+				if (j != swapIndex) {
+					old = items [swapIndex];
+					items [swapIndex] = items [j];
+					items [j] = old;
 				}
 			}
 		}
 		
 		public void CopyTo (Array TarAry)
 		{
-			for (int j = 0; j<My.Count; j++) {
-				if (My [j] is ArrayList) {
-					ArrayList tmp = My [j] as ArrayList;
+			for (int j = 0; j<items.Count; j++) {
+				if (items [j] is ArrayList) {
+					ArrayList tmp = items [j] as ArrayList;
 					ArrayList tmpar = new ArrayList ();
 					for (int i = 0; i < tmp.Count; i++) {
 						tmpar.Add (tmp [i]);
 					}
 					TarAry.Add (tmpar);
 				} else {
-					TarAry.Add (My [j]);
+					TarAry.Add (items [j]);
 				}
 			}
 		}
@@ -340,8 +340,8 @@ namespace Welrotec.Core.Utils
 		public ArrayList CopyCoreTo ()
 		{
 			ArrayList tmpar = new ArrayList ();
-			for (int i = 0; i < My.Count; i++) {
-				tmpar.Add (My [i]);
+			for (int i = 0; i < items.Count; i++) {
+				tmpar.Add (items [i]);
 			}
 			return tmpar;
 		}
@@ -356,9 +356,9 @@ namespace Welrotec.Core.Utils
 		public new String ToString ()
 		{
 			String ReString = "[";
-			for (int i = 0; i<My.Count; i++) {
-				if (My [i] is ArrayList) {
-					ArrayList Tmp = My [i] as ArrayList;
+			for (int i = 0; i<items.Count; i++) {
+				if (items [i] is ArrayList) {
+					ArrayList Tmp = items [i] as ArrayList;
 					ReString += "[";
 					for (int j = 0; j < Tmp.Count; j++) {
 						ReString += Tmp [j];
@@ -367,12 +367,12 @@ namespace Welrotec.Core.Utils
 						}
 					}
 					ReString += "]";
-					if (i < My.Count - 1) {
+					if (i < items.Count - 1) {
 						ReString += ",";
 					}
 				} else {
-					ReString += My [i];
-					if (i < My.Count - 1) {
+					ReString += items [i];
+					if (i < items.Count - 1) {
 						ReString += ",";
 					}
 				}
@@ -383,8 +383,8 @@ namespace Welrotec.Core.Utils
 		
 		public void Sort ()
 		{
-			My.Sort ();
-			My.Reverse ();
+			items.Sort ();
+			items.Reverse ();
 		}
 		
 		
@@ -405,7 +405,7 @@ namespace Welrotec.Core.Utils
        */
 		public void Dispose ()
 		{
-			My = null;
+			items = null;
 		}
 	}
 

@@ -71,7 +71,7 @@ namespace Welrotec.Core.Utils
 	        }
 	    }
 
-        public void init(int type, float delay, int repeatCount = Welrotec.Core.Utils.Timer.TIMER_ENDLESS , Hashtable Para = null)
+        public void init(int type, float delay, int repeatCount = TIMER_ENDLESS , Hashtable Para = null)
     	{
 	        timer_type          = type;
 	        timer_delay         = delay;
@@ -101,7 +101,7 @@ namespace Welrotec.Core.Utils
                 }
                 if (Para["timer_ease"] != null)
                 {
-                    easetype = (Welrotec.Core.Display.Sprite.EaseType)(int)Para["timer_ease"];
+                    easetype = (EaseType)(int)Para["timer_ease"];
                 }
             }
     	}
@@ -154,8 +154,7 @@ namespace Welrotec.Core.Utils
     			
                 if (timer_isDelay == true)
                 {
-                    float diff1 = Time.time;
-                    if (diff1 - timer_lasttime >= timer_beginDelayTime)
+                    if (Time.time - timer_lasttime >= timer_beginDelayTime)
                     {
                         timer_isDelay = false;
                         timer_lasttime = 0f;
@@ -165,12 +164,12 @@ namespace Welrotec.Core.Utils
     
 	            if (timer_type == TIMER_LOOP_TIMES)
 	            {
-	                float diff = Time.time;
-	                if (diff - timer_lasttime >= delay)
+	                float now = Time.time;
+	                if (now - timer_lasttime >= delay)
 	                {
-	                    timer_lasttime = diff;
+	                    timer_lasttime = now;
 	                    timer_currentCount++;
-                        if (repeatCount != Welrotec.Core.Utils.Timer.TIMER_ENDLESS && timer_currentCount >= repeatCount)
+                        if (repeatCount != TIMER_ENDLESS && timer_currentCount >= repeatCount)
 	                    {
 	                        stop();
                             if (completePara != null)
@@ -202,8 +201,8 @@ namespace Welrotec.Core.Utils
 	            }
                 else if (timer_type == TIMER_ONELOOP_UPDATE)
                 {
-                    float diff = Time.time;
-                    if (diff - timer_lasttime >= delay)
+                    float now = Time.time;
+                    if (now - timer_lasttime >= delay)
                     {
                         stop();
                         if (completePara != null)
@@ -221,12 +220,12 @@ namespace Welrotec.Core.Utils
                     }
                     else
                     {
-                        float per=(diff - timer_lasttime) / delay;
+                        float per=(now - timer_lasttime) / delay;
                         if (updatePara == null)
                         {
                             updatePara = new Hashtable();
                         }
-                        if(easetype!=Welrotec.Core.Display.Sprite.EaseType.linear)
+                        if(easetype!=EaseType.linear)
                         {
                             per = ApplyEasing(0, 1, per);
                         }
@@ -259,8 +258,7 @@ namespace Welrotec.Core.Utils
 	            }
 		        else
 	            {
-	                float time = Time.time;
-	                float left = delay - (time - timer_lasttime);
+	                float left = delay - (Time.time - timer_lasttime);
 		            if (left <= 0f)
 		            {
 			            return 0f;

@@ -46,24 +46,23 @@ namespace Welrotec.Core.Display.Anim
 				StopAnim();
 			}
 			isRunAnim = true;
-			isTime = Time.time;
+			startTime = Time.time;
 			addEventListener(Event.ENTER_FRAME,UpdateAnim);
 		}
 		
 		public void UpdateAnim()
 		{
-			if(isTime == 0)
+			if(startTime == 0)
 			{
-				isTime = Time.time;
+				startTime = Time.time;
 			}else{
-				float CurTime = Time.time;
-				float WhosTime = CurTime - isTime;
+				float elapsed = Time.time - startTime;
 				if(AnimDelay>0)
 				{
-					if(WhosTime>AnimDelay)
+					if(elapsed>AnimDelay)
 					{
 						AnimDelay = 0;
-						isTime = 0;
+						startTime = 0;
 					}
 				}else{
 					Current_Rotation_z = Current_Rotation_z + Add_Rotation_z;
@@ -87,7 +86,7 @@ namespace Welrotec.Core.Display.Anim
 			base.transform.eulerAngles = new Vector3(0,0,Source_Rotation_z);
 			Current_Rotation_z = 0;
 			isRunAnim = false;
-			isTime = 0;
+			startTime = 0;
 		}
 		
 		protected void PauseAnim()

@@ -49,74 +49,73 @@ namespace Welrotec.Core.Display.Anim{
 				StopAnim();
 			}
 			isRunAnim = true;				//开始动画效果
-			isTime = Time.time;				//记录动画效果开始时间
+			startTime = Time.time;				//记录动画效果开始时间
 			addEventListener(Event.ENTER_FRAME,UpdateAnim);
 		}
 		
 		
 		protected void UpdateAnim()
 		{
-			if(isTime == 0)
+			if(startTime == 0)
 			{
-				isTime = Time.time;
+				startTime = Time.time;
 			}else{
-				float CurTime = Time.time;
-				float WhosTime = CurTime - isTime;
+				float elapsed = Time.time - startTime;
 				if(AnimDelay>0)
 				{
-					if(WhosTime>AnimDelay)
+					if(elapsed>AnimDelay)
 					{
 						AnimDelay = 0;
-						isTime = 0;
+						startTime = 0;
 					}
 				}else{
 					switch(AnimDirect)
 					{
 						case 0:
-							if(WhosTime>ToBigTime)
+							if(elapsed>ToBigTime)
 							{
 								AnimDirect++;
 								AnimDirect = AnimDirect%4;
-								isTime = 0;
+								startTime = 0;
 							}else{
-								float ix = WhosTime/ToBigTime;
+								float ix = elapsed/ToBigTime;
 								base.transform.localScale = new Vector3(Source_Loc_Scale + ScaleBig*ix,Source_Loc_Scale + ScaleBig*ix,0);
 							}
 							break;
 						case 1:
-							if(WhosTime>ToBigTime)
+							if(elapsed>ToBigTime)
 							{
 								AnimDirect++;
 								AnimDirect = AnimDirect%4;
-								isTime = 0;
+								startTime = 0;
 							}else{
-								float ix = WhosTime/ToBigTime;
+								float ix = elapsed/ToBigTime;
 								base.transform.localScale = new Vector3(Source_Loc_Scale+ScaleBig - ScaleBig*ix,Source_Loc_Scale+ScaleBig - ScaleBig*ix,0);
 							}
 							break;
 						case 2:
-							if(WhosTime>ToSmallTime)
+							if(elapsed>ToSmallTime)
 							{
 								AnimDirect++;
 								AnimDirect = AnimDirect%4;
-								isTime = 0;
+								startTime = 0;
 							}else{
-								float ix = WhosTime/ToSmallTime;
+								float ix = elapsed/ToSmallTime;
 								base.transform.localScale = new Vector3(Source_Loc_Scale - ScaleSmall*ix,Source_Loc_Scale - ScaleSmall*ix,0);
 							}
 							break;
 						case 3:
-							if(WhosTime>ToSmallTime)
+							if(elapsed>ToSmallTime)
 							{
 								AnimDirect++;
 								AnimDirect = AnimDirect%4;
-								isTime = 0;
+								startTime = 0;
 								if(!isLoop)
 								{
 									StopAnim();		//动画如果不循环播放,则直接退出
 								}
 							}else{
-								float ix = WhosTime/ToSmallTime;
+								float ix = elapsed/ToSmallTime;
 								base.transform.localScale = new Vector3(Source_Loc_Scale - ScaleSmall+ScaleSmall*ix,Source_Loc_Scale - ScaleSmall+ScaleSmall*ix,0);
 							}
 							break;
@@ -135,7 +134,7 @@ namespace Welrotec.Core.Display.Anim{
 			base.transform.localScale = new Vector3(Source_Loc_Scale,Source_Loc_Scale,1);
 			isRunAnim = false;
 			AnimDirect = 0;
-			isTime = 0;
+			startTime = 0;
 		}
 		
 		//动画暂停

@@ -69,68 +69,67 @@ namespace Welrotec.Core.Display.Anim{
 				StopAnim();
 			}
 			isRunAnim = true;				//开始动画效果
-			isTime = Time.time;				//记录动画效果开始时间
+			startTime = Time.time;				//记录动画效果开始时间
 			addEventListener(Event.ENTER_FRAME,UpdateAnim);
 		}
 		
 		
 		protected void UpdateAnim()
 		{
-			if(isTime == 0)
+			if(startTime == 0)
 			{
-				isTime = Time.time;
+				startTime = Time.time;
 			}else{
-				float CurTime = Time.time;
-				float WhosTime = CurTime - isTime;
+				float elapsed = Time.time - startTime;
 				if(AnimDelay>0)
 				{
-					if(WhosTime>AnimDelay)
+					if(elapsed>AnimDelay)
 					{
 						AnimDelay = 0;
-						isTime = 0;
+						startTime = 0;
 					}
 				}else{
 					switch(AnimDirect)
 					{
 						case 0:
-							if(WhosTime>UpTime)
+							if(elapsed>UpTime)
 							{
 								AnimDirect++;
 								AnimDirect = AnimDirect%4;
-								isTime = 0;
+								startTime = 0;
 							}else{
-								float ix = WhosTime/UpTime;
+								float ix = elapsed/UpTime;
 								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y+UpDis*ix,base.transform.localPosition.z);
 							}
 							break;
 						case 1:
-							if(WhosTime>UpTime)
+							if(elapsed>UpTime)
 							{
 								AnimDirect++;
 								AnimDirect = AnimDirect%4;
-								isTime = 0;
+								startTime = 0;
 							}else{
-								float ix = WhosTime/UpTime;
+								float ix = elapsed/UpTime;
 								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y+UpDis - UpDis*ix,base.transform.localPosition.z);
 							}
 							break;
 						case 2:
-							if(WhosTime>DownTime)
+							if(elapsed>DownTime)
 							{
 								AnimDirect++;
 								AnimDirect = AnimDirect%4;
-								isTime = 0;
+								startTime = 0;
 							}else{
-								float ix = WhosTime/DownTime;
+								float ix = elapsed/DownTime;
 								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y-DownDis*ix,base.transform.localPosition.z);
 							}
 							break;
 						case 3:
-							if(WhosTime>DownTime)
+							if(elapsed>DownTime)
 							{
 								AnimDirect++;
 								AnimDirect = AnimDirect%4;
-								isTime = 0;
+								startTime = 0;
 								if(!isLoop)
 								{
 									StopAnim();		//动画如果不循环播放,则直接退出
@@ -142,7 +141,7 @@ namespace Welrotec.Core.Display.Anim{
 									}
 								}
 							}else{
-								float ix = WhosTime/DownTime;
+								float ix = elapsed/DownTime;
 								base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y-DownDis + DownDis*ix,base.transform.localPosition.z);
 							}
 							break;
@@ -160,7 +159,7 @@ namespace Welrotec.Core.Display.Anim{
 			base.transform.localPosition = new Vector3(base.transform.localPosition.x,Source_Loc_Y,base.transform.localPosition.z);
 			isRunAnim = false;
 			AnimDirect = 0;
-			isTime = 0;
+			startTime = 0;
 		}
 		
 		//动画暂停

@@ -8,7 +8,7 @@ namespace Welrotec.Core.Display.Anim{
 	public class BaseAnim : DisplayObjectContainer {
 		
 		protected int AnimDirect = 0;				//动画进行方向
-		protected float isTime = 0f;					//计算动画变化时间
+		protected float startTime = 0f;					//计算动画变化时间
 		protected float AnimDelay = 0f;				//每次动画前的延时时间
 		private bool _isRunAnim = false;				//是否在进行动画效果
 		private bool _isPause = false;					//是否暂停动画效果
@@ -54,7 +54,7 @@ namespace Welrotec.Core.Display.Anim{
 		protected void Init(Hashtable Para)
 		{
 			AnimDirect = 0;
-			isTime = 0f;
+			startTime = 0f;
 			AnimDelay = 0f;
 			_isRunAnim = false;
 			_isPause = false;
