@@ -215,13 +215,13 @@ public class AndroidInterface : PhoneInterface {
 	}
 
 	public void SubmitScoreAuto(int index){
-		int TempInt = GameData.getInstance().getHighScore(index);
-		if(TempInt!=0 && TempInt > (int)GameData.getInstance().SubmitHighScore[index]){
-			GameData.getInstance().SubmitHighScore[index] = TempInt;
+		int highScore = GameData.getInstance().getHighScore(index);
+		if(highScore!=0 && highScore > (int)GameData.getInstance().SubmitHighScore[index]){
+			GameData.getInstance().SubmitHighScore[index] = highScore;
 			GameData.getInstance().CanSubmitToServer[index] = true;
 			string[] args = new string[2];
 			args[0] = "SubmitScoreAuto\0";
-			args[1] = TempInt.ToString();
+			args[1] = highScore.ToString();
 			
 			if (activity == null)
 			{
@@ -264,7 +264,7 @@ public class AndroidInterface : PhoneInterface {
 		}
 	}
 	
-	public void ReadLoaclData(){
+	public void ReadLocalData(){
 		string[] args = new string[2];
 		args[0] = "RequestGameData";
 		args[1] = string.Empty;
@@ -277,7 +277,7 @@ public class AndroidInterface : PhoneInterface {
 		if(!GameData.IsDebug){
 			activity.Call("onEvent",args);
 		}else{
-			MonoBehaviour.print("ReadLoaclData");
+			MonoBehaviour.print("ReadLocalData");
 		}
 	}
 	
@@ -345,7 +345,7 @@ public class AndroidInterface : PhoneInterface {
 				GameConfig.GEMCHANGE = true;
 				GameData.getInstance().HIGHSCORE[Index] = ScoreInt;
 			}
-			GameData.getInstance().saveHighSore(Index,false);
+			GameData.getInstance().saveHighScore(Index,false);
 		}
 	}
 	

@@ -55,9 +55,7 @@ public class ComboTip : DisplayObjectContainer{
 	
 	public void UpdateFrame(Welrotec.Core.Events.Event e){
 
-		TimerEvent nowEvent = e.data as TimerEvent;
-		Hashtable nowSprite = nowEvent.TimePara;
-		float nowPer = (float)nowSprite["Percent"];
+		float nowPer = (float)(e.data as TimerEvent).TimePara["Percent"];
 
 
 		if(TipState == HIDE_STATE){

@@ -42,7 +42,7 @@ public class FISHILeaderboard
             {
 				GameData.getInstance().SubmitHighScore[index] = _Score;
             }
-			GameData.getInstance().saveHighSore(index,_Score,false);
+			GameData.getInstance().saveHighScore(index,_Score,false);
         }
     }
 }

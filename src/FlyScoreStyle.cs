@@ -16,7 +16,7 @@ public class FlyScoreStyle : DisplayObjectContainer
 {
     public GameScoreScript Txt;
 
-    private Timer moving2;
+    private Timer flyTimer;
     private Spline spX;
     private Spline spY;
     private int Score;
@@ -111,19 +111,19 @@ public class FlyScoreStyle : DisplayObjectContainer
 
         // A Timer is only created when none exists, and completion disposes it and nulls the
         // field.
-        if (moving2 == null)
+        if (flyTimer == null)
         {
-            moving2 = stage.GetObject().gameObject.AddComponent<Timer>();
-            addChild(moving2, true);
-            moving2.init(2, spendTime, 1, Para);
+            flyTimer = stage.GetObject().gameObject.AddComponent<Timer>();
+            addChild(flyTimer, true);
+            flyTimer.init(Timer.TIMER_ONELOOP_UPDATE, spendTime, 1, Para);
         }
 
         x = b_pos.x;
         y = b_pos.y;
 
-        moving2.addEventListener(TimerEvent.TIMER, new DataEventHandlerFunction(OnMoveFonting));
-        moving2.addEventListener(TimerEvent.TIMER_COMPLETE, new DataEventHandlerFunction(OnMoveFontComplete));
-        moving2.start(0);
+        flyTimer.addEventListener(TimerEvent.TIMER, new DataEventHandlerFunction(OnMoveFonting));
+        flyTimer.addEventListener(TimerEvent.TIMER_COMPLETE, new DataEventHandlerFunction(OnMoveFontComplete));
+        flyTimer.start(0);
     }
 
 
@@ -160,7 +160,7 @@ public class FlyScoreStyle : DisplayObjectContainer
     public void OnMoveFontComplete(Event e)
     {
         Hashtable para = (e.data as TimerEvent).TimePara;
-        moving2.ClearTimerEventPara();
+        flyTimer.ClearTimerEventPara();
         removeEventListener(TimerEvent.TIMER, new DataEventHandlerFunction(OnMoveFonting));
         removeEventListener(TimerEvent.TIMER_COMPLETE, new DataEventHandlerFunction(OnMoveFontComplete));
 
@@ -170,8 +170,8 @@ public class FlyScoreStyle : DisplayObjectContainer
         // Percent.
         SetFlashPostion(endX, endY);
         scale = MaxScale;
-        moving2.Dispose();
-        moving2 = null;
+        flyTimer.Dispose();
+        flyTimer = null;
 
         (root as MainPage).dispatch(Event.FLY_SCORE_END, Score);
         Dispose();

@@ -136,7 +136,7 @@ public class GameBaseData
         return (int)HIGHSCORE[index];
     }
 
-    public void saveHighSore(int index, bool submit)
+    public void saveHighScore(int index, bool submit)
     {
         publicMethods.SaveIntPrefs("HighScore" + index, getHighScore(index));
         if (submit)
@@ -146,13 +146,13 @@ public class GameBaseData
         }
     }
 
-    public void saveHighSore(int index, int score, bool submit)
+    public void saveHighScore(int index, int score, bool submit)
     {
         if (score > getHighScore(index))
         {
             HIGHSCORE[index] = score;
         }
-        saveHighSore(index, submit);
+        saveHighScore(index, submit);
     }
 
     public int getScoreOflevel(int level)
@@ -207,7 +207,7 @@ public class GameBaseData
 
         int sum = 0;
         foreach (int s in LevelScoreAry) sum += s;
-        saveHighSore(levelMode_Index, sum, true);
+        saveHighScore(levelMode_Index, sum, true);
 
         string scoreStr = JoinAry(LevelScoreAry);
         string starStr = JoinAry(LevelStarAry);
@@ -221,7 +221,7 @@ public class GameBaseData
             Android.SaveScoreData(scoreStr);
             Android.SaveStarData(starStr);
         }
-        GameInterface.SaveLeveStarAndScore(getHighScore(levelMode_Index), starStr, scoreStr);
+        GameInterface.SaveLevelStarAndScore(getHighScore(levelMode_Index), starStr, scoreStr);
     }
 
     public void SaveGemNum(bool submit)
@@ -229,7 +229,7 @@ public class GameBaseData
         publicMethods.SaveIntPrefs("GemNum", GameConfig.GEMNUM);
         if (submit)
         {
-            GameInterface.SaveLeveStarAndScore(getHighScore(levelMode_Index), JoinAry(LevelStarAry), JoinAry(LevelScoreAry));
+            GameInterface.SaveLevelStarAndScore(getHighScore(levelMode_Index), JoinAry(LevelStarAry), JoinAry(LevelScoreAry));
         }
     }
 
@@ -254,7 +254,7 @@ public class GameBaseData
 
     private static string JoinAry(ArrayList ary)
     {
-        return string.Join("|", (object[])ary.ToArray());
+        return string.Join("|", ary.ToArray());
     }
     #endregion
 

@@ -24,13 +24,13 @@ public class PageEffectsManager
     {
         this.stage = stage;
 		GAME_STATE=GameConfig.MENU_INDEX;
-		CameraObject = (UnityEngine.Object.FindObjectOfType (typeof(ScreenAdaptation))) as ScreenAdaptation;
+		CameraObject = UnityEngine.Object.FindObjectOfType (typeof(ScreenAdaptation)) as ScreenAdaptation;
 		CameraObject.init ();
         ChangeScene(true,"Come",new Hashtable());
 
     }
    
-	private void ChearBeforeScene ()
+	private void ClearBeforeScene ()
 	{
 		if (PreGameView != null) {
 			if (stage.FlowAdsObject != null) {
@@ -61,7 +61,7 @@ public class PageEffectsManager
 
     private void MoveScene(string direct, Hashtable Para)
     {
-		PageInterface prefab = stage.getPagePrefabs (GAME_STATE - 1) as PageInterface;
+		PageInterface prefab = stage.getPagePrefabs (GAME_STATE - 1);
         if (CurGameView == null)
         {
 
@@ -156,7 +156,7 @@ public class PageEffectsManager
         }
         else
         {
-			ChearBeforeScene ();
+			ClearBeforeScene ();
 			CurGameView.SetFlashPostion(0, 0);
 			if (GameData.getInstance().ScreenMode == Constant.PORTRAIT) {
 				CameraObject.gameObject.transform.position = new Vector3 (0, CameraObject.gameObject.transform.position.y, -10);

@@ -153,7 +153,7 @@ public class PhoneInterface : DisplayObject
 						GameData.getInstance().HIGHSCORE[GameData.getInstance().levelMode_Index] = high;
 	                }
 	
-	                GameData.getInstance().saveHighSore(GameData.getInstance().levelMode_Index , false);
+	                GameData.getInstance().saveHighScore(GameData.getInstance().levelMode_Index , false);
 				}
 			break ;
 			
@@ -190,8 +190,7 @@ public class PhoneInterface : DisplayObject
 			case "activate" :
                 if ( GameData.getInstance().activate_bool == 0 && JsonStr.Contains("Gems"))
                 {
-	                int Num = (int)data["Gems"];
-					GameConfig.GEMNUM += Num;
+	                GameConfig.GEMNUM += (int)data["Gems"];
 					GameData.getInstance().SaveGemNum(false);
 				}
                 GameData.getInstance().activate_bool = 1;
@@ -324,11 +323,11 @@ public class PhoneInterface : DisplayObject
 	
     public void UpdateOnlineConfig()
     {
-        if (enableConnectService()) StartCoroutine(GET_UPDATE());
+        if (enableConnectService()) StartCoroutine(PostUpdateOnlineConfig());
         else if (GameData.IsDebug) print("UpdateOnlineConfig=Can not connect service");
     }
             
-    IEnumerator GET_UPDATE()
+    IEnumerator PostUpdateOnlineConfig()
     {         
         string host = adaptationHost(GameData.getInstance().ServerHost, "7539");
         
@@ -353,8 +352,7 @@ public class PhoneInterface : DisplayObject
             {
                 print("error :" + getData.error);
 				
-				EventData temp_data = new EventData( 1 , "error");
-				dispatch ("Event_UpdateComplete" , temp_data);
+				dispatch ("Event_UpdateComplete" , new EventData( 1 , "error"));
             } 
             GameData.getInstance().NetAvailable = 0;
         }
@@ -364,8 +362,7 @@ public class PhoneInterface : DisplayObject
             {
                 if (GameData.IsDebug) 
 				{
-					EventData temp_data = new EventData( 1 , "error");
-					dispatch ("Event_UpdateComplete" , temp_data);
+					dispatch ("Event_UpdateComplete" , new EventData( 1 , "error"));
 				}
                 GameData.getInstance().NetAvailable = 0;
                 yield break;
@@ -377,7 +374,7 @@ public class PhoneInterface : DisplayObject
 
             string JsonStr = getData.text;
             
-            JsonData data = (JsonData)JsonMapper.ToObject(JsonStr);
+            JsonData data = JsonMapper.ToObject(JsonStr);
             
             string state = (string)data["state"];
 			
@@ -401,38 +398,34 @@ public class PhoneInterface : DisplayObject
 					SaveKeyValue("FlowTuiAppleId", null, data);
 				}
 
-				EventData temp_data = new EventData( 1 , "success");
-				dispatch ("Event_UpdateComplete" , temp_data);
+				dispatch ("Event_UpdateComplete" , new EventData( 1 , "success"));
 
 			}else if ( state.Equals("error") )
             {
-                int error_type = (int)data["error_type"];
-
-				EventData temp_data = new EventData( error_type , "error");
-				dispatch ("Event_UpdateComplete" , temp_data);
+                dispatch ("Event_UpdateComplete" , new EventData( (int)data["error_type"] , "error"));
             }
         }    
         
     }
 
-    string adaptationHost(string hostStr, string part)
+    string adaptationHost(string hostStr, string port)
     {
         string host = hostStr;
         if (host.EndsWith("/"))
         {
             host = hostStr.Substring(0, hostStr.Length - 1);
         }
-        host = host + ":" + part;
+        host = host + ":" + port;
         return host;
     }
 
     public void RequestGameData()
     {
-        if ( enableConnectService()) StartCoroutine(GET());
+        if ( enableConnectService()) StartCoroutine(PostRequestGameData());
         else if (GameData.IsDebug) print("RequestGameData=Can not connect service");
     }
     
-    IEnumerator GET()
+    IEnumerator PostRequestGameData()
     {        
         string host = adaptationHost(GameData.getInstance().ServerHost, "7538"); 
         WWWForm form = new WWWForm();
@@ -478,7 +471,7 @@ public class PhoneInterface : DisplayObject
 
             if (GameData.IsDebug)
                 print (JsonStr);
-            JsonData data = (JsonData)JsonMapper.ToObject(JsonStr);
+            JsonData data = JsonMapper.ToObject(JsonStr);
             
             string state = (string)data["state"];
             
@@ -514,17 +507,17 @@ public class PhoneInterface : DisplayObject
         }
     }
     
-    public void SaveLeveStarAndScore(int score ,string stardata , string scoredata)
+    public void SaveLevelStarAndScore(int score ,string stardata , string scoredata)
     {
         if (enableConnectService())
-            StartCoroutine(PostLeveStarAndScore(score,
+            StartCoroutine(PostLevelStarAndScore(score,
                                                 stardata,
                                                 scoredata ));
         else if ( GameData.IsDebug ) 
-            print ("SaveLeveStarAndScore=Can not connect service");
+            print ("SaveLevelStarAndScore=Can not connect service");
     }
             
-    IEnumerator PostLeveStarAndScore( int score , string stardata , string scoredata)
+    IEnumerator PostLevelStarAndScore( int score , string stardata , string scoredata)
     {        
         string host = adaptationHost(GameData.getInstance().ServerHost,"7538");
                
@@ -557,7 +550,7 @@ public class PhoneInterface : DisplayObject
             if (getData.text == string.Empty)
                 yield break;
             string JsonStr = getData.text;
-            JsonData data = (JsonData)JsonMapper.ToObject(JsonStr);
+            JsonData data = JsonMapper.ToObject(JsonStr);
             string state = (string)data["state"];
             if (GameData.IsDebug)
                 print(JsonStr);

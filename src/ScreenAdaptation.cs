@@ -44,24 +44,24 @@ public class ScreenAdaptation : AdapteInterface
 
 		float viewHeight = height;
 
-		float below = 0;
+		float screenRatio = 0;
 		
-		float above = 0;
+		float designRatio = 0;
 		
 		if ( GameData.getInstance().ScreenMode == Constant.PORTRAIT )
 		{
-			below = (float)Screen.width/(float)Screen.height;
+			screenRatio = (float)Screen.width/(float)Screen.height;
 			
-			above = viewWidth/viewHeight;
+			designRatio = viewWidth/viewHeight;
 		}
 		else
 		{
-			below = (float)Screen.height/(float)Screen.width;
+			screenRatio = (float)Screen.height/(float)Screen.width;
 			
-			above = viewHeight/viewWidth;
+			designRatio = viewHeight/viewWidth;
 		}
 
-        if (below <= MainAdShowRatio)
+        if (screenRatio <= MainAdShowRatio)
         {
             GameData.getInstance().ShowMainAd = true;
         }
@@ -73,14 +73,14 @@ public class ScreenAdaptation : AdapteInterface
         if ( GameData.IsDebug )
             print("=======ShowMainAd===="+GameData.getInstance().ShowMainAd);
 
-        if (below > AdaptionMainRatio)
+        if (screenRatio > AdaptionMainRatio)
             GameData.getInstance().AdaptionMain = true;
         
-		if ( above < below )
+		if ( designRatio < screenRatio )
 		{
 			if ( GameData.getInstance().ScreenMode == Constant.PORTRAIT )
 			{
-				if ( below > maxRatio)
+				if ( screenRatio > maxRatio)
 				{
 					viewHeight = width/maxRatio;
 				}
@@ -105,7 +105,7 @@ public class ScreenAdaptation : AdapteInterface
 			}
 			else
 			{
-                if (below > maxRatio)
+                if (screenRatio > maxRatio)
                 {
                     viewWidth = height / maxRatio; 
                 }

@@ -58,9 +58,9 @@ public class SmallTip : DisplayObjectContainer
 
 
         
-        timer = (stage.GetObject()).AddComponent<Timer>();
+        timer = stage.GetObject().AddComponent<Timer>();
         addChild(timer,true);
-        timer.init(2,0.5f);
+        timer.init(Timer.TIMER_ONELOOP_UPDATE,0.5f);
         timer.addEventListener(TimerEvent.TIMER, UpdateFrame);
         timer.addEventListener(TimerEvent.TIMER_COMPLETE, FrameCompleted);
 
@@ -85,9 +85,7 @@ public class SmallTip : DisplayObjectContainer
 
     public void UpdateFrame(Welrotec.Core.Events.Event e)
     {
-		TimerEvent timerevent=e.data as TimerEvent;
-		Hashtable donetime = timerevent.TimePara;
-		float Percent = (float)donetime ["Percent"];
+		float Percent = (float)(e.data as TimerEvent).TimePara["Percent"];
 		if(TipState==HIDE_STATE){
 			if(AnimHide==Fade_fromNormalToZero){
 				scale=1-Percent;
@@ -112,7 +110,7 @@ public class SmallTip : DisplayObjectContainer
         {
 			scale=0;
 			if(sendEvent){
-			dispatch (SmallTip.CLOSE_SMALLTIP, new EventData ((object)this));
+			dispatch (SmallTip.CLOSE_SMALLTIP, new EventData (this));
 			}else{
 				Dispose();
 			}

@@ -99,26 +99,26 @@ public class SoundBase : DisplayObject
 		{
 			foreach (DictionaryEntry de in WaitHash)
 			{
-				SoundUO a = (SoundUO)WaitHash[de.Key];
-				if ( a.lastTime != 0 )
+				SoundUO su = (SoundUO)WaitHash[de.Key];
+				if ( su.lastTime != 0 )
 				{
 					float ctime = Time.time;
-					if ( a.delayTime > 0 )
+					if ( su.delayTime > 0 )
 					{
-						if ( ctime - a.lastTime >= a.delayTime )
+						if ( ctime - su.lastTime >= su.delayTime )
 						{
-							a.delayTime = 0;
+							su.delayTime = 0;
 							WaitHash.Remove(de.Key);
 							if ( this is SoundManage )
 							{
-								(this as SoundManage).PlaySound(a.id,a.vol,a.waitTime,0f);
+								(this as SoundManage).PlaySound(su.id,su.vol,su.waitTime,0f);
 							}
 							break;
 						}
 					}
 					else
 					{
-						if ( ctime - a.lastTime > a.waitTime )
+						if ( ctime - su.lastTime > su.waitTime )
 						{
 							WaitHash.Remove(de.Key);
 							break;
@@ -127,7 +127,7 @@ public class SoundBase : DisplayObject
 				}
 				else
 				{
-					a.lastTime = Time.time;
+					su.lastTime = Time.time;
 				}
 			}
 		}

@@ -47,7 +47,7 @@ public class SwipePages : AdapteInterface
     public void Init()
     {
 		totalPage = pagesLink.Length;
-        roadParent = (stage.GetObject()).AddComponent<DisplayObjectContainer>();
+        roadParent = stage.GetObject().AddComponent<DisplayObjectContainer>();
         addChild(roadParent, true);
         roadParent.name = "roadParent";
 
@@ -88,7 +88,7 @@ public class SwipePages : AdapteInterface
         flipReady = false;
         beforepageObject = curentpageObject;
         curentpageObject = null;
-        curentpageObject = (stage.GetObject()).AddComponent<DisplayObjectContainer>();
+        curentpageObject = stage.GetObject().AddComponent<DisplayObjectContainer>();
         roadParent.addChild(curentpageObject, true);
        
 
@@ -108,8 +108,8 @@ public class SwipePages : AdapteInterface
             curentpageObject.x = -CoordinateSystem.Flash_DesignWidth;
         }
 
-		prevEnable = curPageNum >1 ? true : false;
-		nextEnable = curPageNum < totalPage ? true : false;
+		prevEnable = curPageNum >1;
+		nextEnable = curPageNum < totalPage;
         SwipeOne curSwipeOne = UnityEngine.Object.Instantiate(pagesLink[curPageNum-1]) as SwipeOne;
         curentpageObject.addChild(curSwipeOne,true);
         ReflectionHolder.doReflection(null, curSwipeOne, null, "Init");

@@ -87,7 +87,7 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
         }
 
         WWW www = new WWW(Url);
-        yield return (www);
+        yield return www;
         if (www.error == null && www.progress >= 1)
         {
             Texture2D webTexture = www.texture;
@@ -119,7 +119,7 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
         filePath += fileName;
 
         WWW www = new WWW("file://" + filePath);
-        yield return (www);
+        yield return www;
         if (www.error == null && www.progress >= 1)
         {
             texture = www.texture;
@@ -171,7 +171,7 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
         }
 
         WWW www = new WWW(Url);
-        yield return (www);
+        yield return www;
         if (www.error == null && www.progress >= 1)
         {
             SaveTxtToLocal(GetFileName(Url, 2), www.text);//保存WEB数据到本地
@@ -191,25 +191,25 @@ public class UHttp : Welrotec.Core.Events.EventDispatcher
         filePath += fileName;
 
         StreamWriter sw;
-        FileInfo t = new FileInfo(filePath);
-        if (t.Exists)//判断是否存在，若存在则删除 
+        FileInfo fileInfo = new FileInfo(filePath);
+        if (fileInfo.Exists)//判断是否存在，若存在则删除 
         {
-            t.Delete();
+            fileInfo.Delete();
         }
-        sw = t.CreateText();
+        sw = fileInfo.CreateText();
         sw.WriteLine(txt);//写入文件
         sw.Close();//关闭文件
         sw.Dispose();//释放数据流的所有资源
     }
 
-    public void ReadResourcesImage(string Url)
+    public void ReadResourcesImage(string FileName)
     {
-        texture = Resources.Load(GetFileName(Url, 1)) as Texture; dispatch(EVENT_HTTP_LOADCOMPLETE);
+        texture = Resources.Load(GetFileName(FileName, 1)) as Texture; dispatch(EVENT_HTTP_LOADCOMPLETE);
     }
 
-    public void ReadResourcesJSON(string Url)
+    public void ReadResourcesJSON(string FileName)
     {
-        string txt = (Resources.Load(GetFileName(Url, 1)) as TextAsset).text; dispatch(EVENT_HTTP_LOADCOMPLETE, new Welrotec.Core.Events.EventData(txt));
+        string txt = (Resources.Load(GetFileName(FileName, 1)) as TextAsset).text; dispatch(EVENT_HTTP_LOADCOMPLETE, new Welrotec.Core.Events.EventData(txt));
     }
 
     public Texture GetTexture()

@@ -44,9 +44,7 @@ public class publicMethods {
     // get times
     public static int GetTimes()
     {
-        System.DateTime time = System.DateTime.Now;
-        int times = (int)(time - new System.DateTime(2000, 1, 1)).TotalSeconds;
-        return times;
+        return (int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds;
     }
 
     // save earn time
@@ -91,7 +89,7 @@ public class publicMethods {
     public static string ReadStringPrefs(string key, string defaultValue)
     {
         string value = PlayerPrefs.GetString(key);
-        if (value == null || (value != null && value.Equals(string.Empty)))
+        if (value == null || value.Equals(string.Empty))
         {
             return defaultValue;
         }

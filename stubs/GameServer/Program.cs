@@ -74,7 +74,7 @@ public class GameServerStub
 		Send(ctx, 200, "application/json", Encoding.UTF8.GetBytes(answer));
 	}
 
-	// PostLeveStarAndScore sends score, lStarString, lScoreString; RequestGameData sends none of them
+	// PostLevelStarAndScore sends score, lStarString, lScoreString; RequestGameData sends none of them
 	// and gets type 2 with score, LevelScoreString, LevelStarString (all strings) when something was posted.
 	string PlayerData(NameValueCollection form)
 	{

@@ -135,7 +135,7 @@ public class PhoneTests : IDisposable
 		Assert.Contains("gamecenter: authenticate", log);
 
 		GameData.IsDebug = false;	// SubmitScoreAuto reports only outside debug; no native call on its way
-		data.saveHighSore(0, 700, true);
+		data.saveHighScore(0, 700, true);
 		Assert.Contains("gamecenter: report 700 " + data.leaderboardID[0], log);
 		data.ShowLeaderBoard();
 		Assert.Contains("gamecenter: leaderboard", log);

@@ -94,7 +94,7 @@ public class Stage : DisplayObjectContainer
             GameData.getInstance().GameInterface = android;
             android.VerifyPackageId();
             android.GetNetWorkState();
-            android.ReadLoaclData();
+            android.ReadLocalData();
         }
     }
 
