@@ -67,8 +67,8 @@ public static class Program
 public class Scene
 {
 	public const float Dt = 1f / 30;
-	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public;
-	const BindingFlags Hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+	const BindingFlags PublicInstance = BindingFlags.Instance | BindingFlags.Public;
+	const BindingFlags NonPublicInstance = BindingFlags.Instance | BindingFlags.NonPublic;
 	static readonly string TxtHost = Constant.TxtServiceHost, ImageHost = Constant.ImageServiceHost;
 	// Fields the code Instantiates from: separate prefab assets (shared), not parts of their owner's tree.
 	static readonly string[] LinkFields = { "fontList", "font2List", "MainNum", "HighNum", "num", "title", "message" };
@@ -182,7 +182,7 @@ public class Scene
 	// Fills the public scene fields (engine objects, display objects, arrays of them, inherited ones too) that are empty.
 	void Fill(Component owner)
 	{
-		foreach (var f in owner.GetType().GetFields(Fields))
+		foreach (var f in owner.GetType().GetFields(PublicInstance))
 		{
 			Type t = f.FieldType, e = t.IsArray ? t.GetElementType() : t;
 			if (!typeof(Object).IsAssignableFrom(e) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(owner) != null) continue;
@@ -228,7 +228,7 @@ public class Scene
 
 	static string FontMode(Component owner)
 	{
-		return (string)typeof(ImageText).GetField("fontMode", Hidden).GetValue(owner);
+		return (string)typeof(ImageText).GetField("fontMode", NonPublicInstance).GetValue(owner);
 	}
 
 	// The few values the code needs that are not objects.
@@ -272,10 +272,10 @@ public class Scene
 		switch (a[0])
 		{
 			case "quit": return false;
-			case "wait" when a.Length == 2: Wait(F(a[1])); break;
+			case "wait" when a.Length == 2: Wait(ParseFloat(a[1])); break;
 			case "tap" when a.Length == 2: Tap(a[1]); break;
-			case "tap" when a.Length == 3: TapAt(F(a[1]), F(a[2])); break;
-			case "drag" when a.Length == 5: Drag(F(a[1]), F(a[2]), F(a[3]), F(a[4])); break;
+			case "tap" when a.Length == 3: TapAt(ParseFloat(a[1]), ParseFloat(a[2])); break;
+			case "drag" when a.Length == 5: Drag(ParseFloat(a[1]), ParseFloat(a[2]), ParseFloat(a[3]), ParseFloat(a[4])); break;
 			case "send" when a.Length >= 3: Send(a[1], a[2], a.Length > 3 ? string.Join(" ", a.Skip(3)) : null); break;
 			case "show": Console.Write(Show()); break;
 			default: Console.WriteLine("unknown command: " + line); break;
@@ -283,7 +283,7 @@ public class Scene
 		return true;
 	}
 
-	static float F(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
+	static float ParseFloat(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
 	public void Wait(float seconds) { EngineHost.Run(seconds, Dt); }
 
@@ -294,8 +294,8 @@ public class Scene
 		GameObject target = null;
 		foreach (Component holder in new Component[] { ScreenAdaptation.curPage }.Concat(Windows()))
 		{
-			var f = holder == null ? null : holder.GetType().GetField(name, Fields);
-			if (f != null && (target = Go(f.GetValue(holder))) != null) break;
+			var f = holder == null ? null : holder.GetType().GetField(name, PublicInstance);
+			if (f != null && (target = GameObjectOf(f.GetValue(holder))) != null) break;
 		}
 		target = target ?? Clickables().FirstOrDefault(g => Label(g, Labels()) == name);
 		if (target == null || !target.activeInHierarchy || target.collider2D == null || !target.collider2D.enabled)
@@ -383,7 +383,7 @@ public class Scene
 		sb.AppendLine("page " + (page == null ? "none" : page.GetType().Name));
 		if (page != null)
 		{
-			var parts = page.GetType().GetFields(Fields).Select(f => (f.Name, g: Go(f.GetValue(page))))
+			var parts = page.GetType().GetFields(PublicInstance).Select(f => (f.Name, g: GameObjectOf(f.GetValue(page))))
 				.Where(p => p.g != null && all.Contains(p.g)).ToList();
 			foreach (var group in parts.GroupBy(p => scene.Contains(p.g)).OrderBy(g => !g.Key))
 				sb.AppendLine((group.Key ? "shown " : "hidden ") + string.Join(" ", group.Select(p => p.Name)));
@@ -403,7 +403,7 @@ public class Scene
 		foreach (var window in Windows())
 			sb.AppendLine("window " + window.GetType().Name + " " + At(window.transform.position) + ":" + string.Concat(Children(window)
 				.Select(c => " " + (labels.ContainsKey(c.gameObject) ? labels[c.gameObject] : c.GetType().Name
-					+ (c.GetType().GetField("ButtonName", Hidden)?.GetValue(c) is string b ? " " + b : "")))));
+					+ (c.GetType().GetField("ButtonName", NonPublicInstance)?.GetValue(c) is string b ? " " + b : "")))));
 		if (page is MainPage game && game.Backs != null)
 		{
 			int cols = game.Backs.GetLength(0), rows = game.Backs.GetLength(1);
@@ -456,7 +456,7 @@ public class Scene
 	{
 		var digits = number.transform.Cast<Transform>().Select(t => t.GetComponent<Num>())
 			.Where(n => n != null && n.gameObject.activeSelf).OrderBy(n => n.transform.localPosition.x);
-		return string.Concat(digits.Select(n => typeof(Num).GetField("currentNum", Hidden).GetValue(n)));
+		return string.Concat(digits.Select(n => typeof(Num).GetField("currentNum", NonPublicInstance).GetValue(n)));
 	}
 
 	// Names for scene objects: the public field holding them (a window button by its ButtonName).
@@ -466,11 +466,11 @@ public class Scene
 		var holders = new List<MonoBehaviour> { ScreenAdaptation.curPage };
 		holders.AddRange(EngineHost.SceneObjects.Select(g => g.GetComponent<MonoBehaviour>()));
 		foreach (var h in holders.Where(h => h != null))
-			foreach (var f in h.GetType().GetFields(Fields))
+			foreach (var f in h.GetType().GetFields(PublicInstance))
 			{
-				var g = f.IsDefined(typeof(HideInInspector)) ? null : Go(f.GetValue(h));
+				var g = f.IsDefined(typeof(HideInInspector)) ? null : GameObjectOf(f.GetValue(h));
 				if (g != null && !labels.ContainsKey(g))
-					labels[g] = h.GetType().GetField("ButtonName", Hidden)?.GetValue(h) as string ?? f.Name;
+					labels[g] = h.GetType().GetField("ButtonName", NonPublicInstance)?.GetValue(h) as string ?? f.Name;
 			}
 		return labels;
 	}
@@ -485,7 +485,7 @@ public class Scene
 		return t != null && labels.TryGetValue(t.gameObject, out var name) ? " " + name : "";
 	}
 
-	static GameObject Go(object value)
+	static GameObject GameObjectOf(object value)
 	{
 		var g = value is Component c && c != null ? c.gameObject : value as GameObject;
 		return g != null ? g : null;

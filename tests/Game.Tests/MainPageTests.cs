@@ -328,7 +328,7 @@ public class MainPageTests : System.IDisposable
 		Assert.DoesNotContain(log, l => l.Contains("can not be read"));
 	}
 
-	// The job: level 1 cleared through taps (each time a line is set up over an unfinished cell), then saved.
+	// Level 1 cleared through taps (each time a line is set up over an unfinished cell), then saved.
 	[Fact]
 	public void LevelClearedThroughTapsIsSavedAndUnlocksTheNext()
 	{

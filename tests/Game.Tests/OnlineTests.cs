@@ -1,4 +1,4 @@
-// The online jobs from the start program's scene against the server stand-in on 127.0.0.1 (the game's
+// Online play from the start program's scene against the server stand-in on 127.0.0.1 (the game's
 // server ports 7538-7540 are fixed in its code; files on 7941): online config, recommend-app popup (and the
 // iPhone-only rate popup), flow ad, player data.
 using System;
