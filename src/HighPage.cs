@@ -5,7 +5,7 @@ using Welrotec.Core.Fonts;
 using Welrotec.Core.Events;
 using UnityEngine;
 
-public partial class HighPage : PageInterface
+public class HighPage : PageInterface
 {
     public SimpleButton BackButtom;
     public DisplayObjectContainer backTxt;

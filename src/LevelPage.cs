@@ -206,8 +206,7 @@ public class LevelPage : PageInterface
 	
 	public void loadCompletedHandle(Welrotec.Core.Events.Event e)
 	{
-		EventData eData;
-		eData = e.data as EventData;
+		EventData eData = e.data as EventData;
 		
 		AnalysisJson((string)eData.data,false);
 		LevelConfig.total_level = GameConfig.levelList.Count;
